@@ -358,7 +358,7 @@ namespace MyGridRows
         {
             if (row.isFolder)
             {
-                IEnumerable<MyRow> s22 = from srow in this.rows.AsParallel().AsOrdered() where srow.upIndex == row.index && row.isLive == true select srow;
+                IEnumerable<MyRow> s22 = from srow in this.rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
                 foreach (MyRow r in s22)
                 {
                     r.hasChecked = row.hasChecked;
@@ -385,7 +385,7 @@ namespace MyGridRows
             bool unCheckAll = true;
 
             // Only any/all tests follow, so the order does not matter and AsOrdered is left out.
-            IEnumerable<MyRow> s22 = from srow in this.rows.AsParallel() where srow.upIndex == row.index && row.isLive == true select srow;
+            IEnumerable<MyRow> s22 = from srow in this.rows.AsParallel() where srow.upIndex == row.index && srow.isLive == true select srow;
             foreach (MyRow r in s22)
             {
                 if (r.hasChecked == 1)
