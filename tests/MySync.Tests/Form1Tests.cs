@@ -29,6 +29,10 @@ namespace MySync.Tests
 
         static Form1Tests()
         {
+            // each run starts as a first start
+            string home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            if (home.EndsWith("comparediff-tests-home") && Directory.Exists(home))
+                Directory.Delete(home, true);
             // as Program.Main: an exception no handler takes is reported and the window stays
             Application.ThreadException += (s, e) => Console.WriteLine(e.Exception.Message);
         }
