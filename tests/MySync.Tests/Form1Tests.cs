@@ -49,6 +49,8 @@ namespace MySync.Tests
         public void Dispose()
         {
             timer.Stop();
+            foreach (Form1 f in started)
+                f.Hide();
             Directory.Delete(dir, true);
         }
 

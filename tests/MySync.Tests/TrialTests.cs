@@ -32,7 +32,7 @@ public class TrialTests
                     exitCode = reg.exitCode;
                     return;
                 }
-                if (reg == null && f.Visible)
+                if (reg == null && f.Visible && f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance) != null)
                 {
                     messageShown = true;
                     f.Close();
