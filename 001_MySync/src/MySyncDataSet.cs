@@ -229,11 +229,16 @@ namespace MySync.MySyncDataSetTableAdapters
         }
     }
 
-    public class syncsTableAdapter
+    // What the five table adapters share: the adapter of their table and the connection it runs on.
+    public class TableAdapter
     {
-        private SqlCeConnection connection;
-        private SqlCeDataAdapter adapter = TableAdapterCommands.Create("syncs", new string[] { "syncId" }, true,
-            new string[] { "syncName", "sourcePath", "destPath", "comments", "indate", "workingMode", "info" }, "");
+        protected SqlCeConnection connection;
+        protected SqlCeDataAdapter adapter;
+
+        protected TableAdapter(SqlCeDataAdapter adapter)
+        {
+            this.adapter = adapter;
+        }
 
         public SqlCeConnection Connection
         {
@@ -244,6 +249,14 @@ namespace MySync.MySyncDataSetTableAdapters
         protected internal SqlCeDataAdapter Adapter
         {
             get { return adapter; }
+        }
+    }
+
+    public class syncsTableAdapter : TableAdapter
+    {
+        public syncsTableAdapter() : base(TableAdapterCommands.Create("syncs", new string[] { "syncId" }, true,
+            new string[] { "syncName", "sourcePath", "destPath", "comments", "indate", "workingMode", "info" }, ""))
+        {
         }
 
         public int Fill(MySyncDataSet.syncsDataTable dataTable)
@@ -262,16 +275,11 @@ namespace MySync.MySyncDataSetTableAdapters
         }
     }
 
-    public class subSyncsTableAdapter
+    public class subSyncsTableAdapter : TableAdapter
     {
-        private SqlCeConnection connection;
-        private SqlCeDataAdapter adapter = TableAdapterCommands.Create("subSyncs", new string[] { "subSyncId", "syncId" }, false,
-            new string[] { "subSourcePath", "subDestPath", "sourceModTime", "destModTime", "sourceSize", "destSize", "subType", "level", "upSyncId" }, "");
-
-        public SqlCeConnection Connection
+        public subSyncsTableAdapter() : base(TableAdapterCommands.Create("subSyncs", new string[] { "subSyncId", "syncId" }, false,
+            new string[] { "subSourcePath", "subDestPath", "sourceModTime", "destModTime", "sourceSize", "destSize", "subType", "level", "upSyncId" }, ""))
         {
-            get { return connection; }
-            set { connection = value; TableAdapterCommands.SetConnection(adapter, value); }
         }
 
         public int Fill(MySyncDataSet.subSyncsDataTable dataTable)
@@ -290,17 +298,12 @@ namespace MySync.MySyncDataSetTableAdapters
         }
     }
 
-    public class ParaMetersTableAdapter
+    public class ParaMetersTableAdapter : TableAdapter
     {
-        private SqlCeConnection connection;
         // Ordered by key: Form1 reads the hardware ids by position, ParaMeters.Rows[2..7].
-        private SqlCeDataAdapter adapter = TableAdapterCommands.Create("ParaMeters", new string[] { "paraId" }, false,
-            new string[] { "paraValue", "paraTime", "paraDesc" }, " ORDER BY paraId");
-
-        public SqlCeConnection Connection
+        public ParaMetersTableAdapter() : base(TableAdapterCommands.Create("ParaMeters", new string[] { "paraId" }, false,
+            new string[] { "paraValue", "paraTime", "paraDesc" }, " ORDER BY paraId"))
         {
-            get { return connection; }
-            set { connection = value; TableAdapterCommands.SetConnection(adapter, value); }
         }
 
         public int Fill(MySyncDataSet.ParaMetersDataTable dataTable)
@@ -319,16 +322,11 @@ namespace MySync.MySyncDataSetTableAdapters
         }
     }
 
-    public class ftpInfoTableAdapter
+    public class ftpInfoTableAdapter : TableAdapter
     {
-        private SqlCeConnection connection;
-        private SqlCeDataAdapter adapter = TableAdapterCommands.Create("ftpInfo", new string[] { "id" }, false,
-            new string[] { "syncId", "whichSide", "serverName", "userName", "password" }, "");
-
-        public SqlCeConnection Connection
+        public ftpInfoTableAdapter() : base(TableAdapterCommands.Create("ftpInfo", new string[] { "id" }, false,
+            new string[] { "syncId", "whichSide", "serverName", "userName", "password" }, ""))
         {
-            get { return connection; }
-            set { connection = value; TableAdapterCommands.SetConnection(adapter, value); }
         }
 
         public int Fill(MySyncDataSet.ftpInfoDataTable dataTable)
@@ -352,21 +350,11 @@ namespace MySync.MySyncDataSetTableAdapters
         }
     }
 
-    public class selectHistoryTableAdapter
+    public class selectHistoryTableAdapter : TableAdapter
     {
-        private SqlCeConnection connection;
-        private SqlCeDataAdapter adapter = TableAdapterCommands.Create("selectHistory", new string[] { "id" }, true,
-            new string[] { "indate", "sourcePath", "destPath", "sourceFolderMode", "destFolderMode" }, "");
-
-        public SqlCeConnection Connection
+        public selectHistoryTableAdapter() : base(TableAdapterCommands.Create("selectHistory", new string[] { "id" }, true,
+            new string[] { "indate", "sourcePath", "destPath", "sourceFolderMode", "destFolderMode" }, ""))
         {
-            get { return connection; }
-            set { connection = value; TableAdapterCommands.SetConnection(adapter, value); }
-        }
-
-        protected internal SqlCeDataAdapter Adapter
-        {
-            get { return adapter; }
         }
 
         public int Fill(MySyncDataSet.selectHistoryDataTable dataTable)
