@@ -271,6 +271,9 @@ namespace MySync
                     ftpInfo2["password"] = ftpDestPassword;
                     myData.ftpInfo.Rows.Add(ftpInfo2);
                     adpFtpInfo.Update(ftpInfo2);
+                    gridRows.ftpDestServerName = ftpDestServerName;
+                    gridRows.ftpDestUserName = ftpDestUserName;
+                    gridRows.ftpDestPassword = ftpDestPassword;
                 }
                 if (workingMode == 20 || workingMode == 21 || workingMode == 22)
                 {
@@ -282,6 +285,9 @@ namespace MySync
                     ftpInfo20["password"] = ftpSourcePassword;
                     myData.ftpInfo.Rows.Add(ftpInfo20);
                     adpFtpInfo.Update(ftpInfo20);
+                    gridRows.ftpSourceServerName = ftpSourceServerName;
+                    gridRows.ftpSourceUserName = ftpSourceUserName;
+                    gridRows.ftpSourcePassword = ftpSourcePassword;
                 }
                 goThroughPathChanged = false;
                 comboBoxSourcePath.Text = currentSourceFolder;

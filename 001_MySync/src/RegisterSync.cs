@@ -20,6 +20,8 @@ namespace MySync
         private void buttonOk_Click(object sender, EventArgs e)
         {
             exitCode = LicenceServer.Register(textBoxUserName.Text.Trim(), textBoxRegCode.Text.Trim());
+            if (exitCode > 0)
+                new ScanInfor(ref hd);
         }
 
         #region Windows Form Designer generated code

@@ -37,9 +37,11 @@ namespace MySync
             }
             StringBuilder sb = new StringBuilder();
             int groupNo = 0;
-            foreach (var sameSize in paths.Distinct().GroupBy(p => new FileInfo(p).Length).Where(g => g.Count() > 1))
+            var sameSizes = from p in paths.Distinct() group p by new FileInfo(p).Length into g where g.Count() > 1 select g;
+            foreach (var sameSize in sameSizes)
             {
-                foreach (var same in sameSize.GroupBy(p => fileHash(p)).Where(g => g.Count() > 1))
+                var sames = from p in sameSize group p by fileHash(p) into g where g.Count() > 1 select g;
+                foreach (var same in sames)
                 {
                     groupNo++;
                     sb.AppendLine("Group " + groupNo.ToString() + " (" + same.Count().ToString() + " files):");

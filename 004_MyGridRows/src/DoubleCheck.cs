@@ -16,9 +16,10 @@ namespace MyGridRows
             InitializeComponent();
 
             // Sync works on every live row that differs; the others on the checked live rows.
-            int count = mode == 9
-                ? grid.rows.Count(r => r.isLive && r.changed != false)
-                : grid.rows.Count(r => r.isLive && r.hasChecked == 1);
+            ParallelQuery<MyRow> s22 = mode == 9
+                ? from srow in grid.rows.AsParallel() where srow.isLive == true && srow.changed != false select srow
+                : from srow in grid.rows.AsParallel() where srow.isLive == true && srow.hasChecked == 1 select srow;
+            int count = s22.Count();
 
             if (isDelete)
                 labelMessage.Text = "Delete " + count + " checked item(s) on the " + (mode == 0 ? "source (left)" : "destination (right)") + " side?";
