@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// FtpAction and FtpUpload against a local FTP server, with a timer that closes (and counts) the
+/// FtpAction against a local FTP server, with a timer that closes (and counts) the
 /// message boxes they show (Mono's MessageBox is a form). WinForms on two test threads at once
 /// hangs now and then under Mono, so this assembly's tests run one by one.
 /// </summary>
@@ -68,18 +68,6 @@ public class FtpTests : IClassFixture<FtpServerFixture>
         Assert.False(Directory.Exists(Path.Combine(ftp.Root, "dir")));
         File.Delete(local);
         File.Delete(back);
-    }
-
-    [Fact]
-    public void UploadFile2ReplacesRemoteContent()
-    {
-        File.WriteAllText(Path.Combine(ftp.Root, "edited.txt"), "old and longer content");
-        string local = Path.GetTempFileName();
-        File.WriteAllText(local, "new");
-
-        Assert.Equal(0, MessageBoxes(() => new FtpUpload(User, Pass).uploadFile2(ftp.Url + "/edited.txt", local)));
-        Assert.Equal("new", File.ReadAllText(Path.Combine(ftp.Root, "edited.txt")));
-        File.Delete(local);
     }
 
     [Fact]

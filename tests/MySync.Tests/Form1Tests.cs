@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using MyCompress;
 using MyGridRows;
 using MySync;
+using MySync.MySyncDataSetTableAdapters;
 using Xunit;
 
 // The windows are driven from one thread at a time.
@@ -167,6 +168,78 @@ namespace MySync.Tests
             Assert.Empty(data(start()).Tables["syncs"].Select("syncId = " + syncId));
         }
 
+        // Path history: choosing a pair compared before sets its destination and both modes.
+        [Fact]
+        public void ChoosingSourcePathFromHistorySetsDestinationAndModes()
+        {
+            Form1 form1 = start();
+            DataTable history = data(form1).Tables["selectHistory"];
+            foreach (object[] pair in new[] { new object[] { "/s.exc", "ftp://127.0.0.1/d", 1, 2 }, new object[] { "/s", "/d", 0, 0 } })
+            {
+                DataRow selectHistory = history.NewRow();
+                selectHistory["indate"] = DateTime.Now;
+                selectHistory["sourcePath"] = pair[0];
+                selectHistory["destPath"] = pair[1];
+                selectHistory["sourceFolderMode"] = pair[2];
+                selectHistory["destFolderMode"] = pair[3];
+                history.Rows.Add(selectHistory);
+            }
+            ((selectHistoryTableAdapter)field(form1, "adpHistory")).Update((MySyncDataSet.selectHistoryDataTable)history);
+
+            form1 = start();
+            // the scene list fills when the sort order changes
+            answers[typeof(Options)] = f =>
+            {
+                Options o = (Options)f;
+                (o.radioButtonByName.Checked ? o.radioButtonByTime : o.radioButtonByName).Checked = true;
+                o.buttonOk.PerformClick();
+            };
+            call(form1, "optionToolStripMenuItem_Click", null, null);
+            ComboBox sourcePath = (ComboBox)field(form1, "comboBoxSourcePath");
+            sourcePath.SelectedIndex = sourcePath.Items.IndexOf("/s.exc");
+            Assert.Equal("ftp://127.0.0.1/d", ((ComboBox)field(form1, "comboBoxDestPath")).Text);
+            Assert.Equal(1, ((ComboBox)field(form1, "comboBoxLeftMode")).SelectedIndex);
+            Assert.Equal(2, ((ComboBox)field(form1, "comboBoxRightMode")).SelectedIndex);
+        }
+
+        // An FTP side: New Scene Point from a folder to an FTP folder uploads the files as the user typed into
+        // FtpLogin, and right after it Copy Checked Items to Right uploads a changed file as that user too.
+        [Fact]
+        public void NewScenePointToFtpFolderUploadsAndCopyToRightUploadsAsThatUser()
+        {
+            using (FtpServerFixture ftp = new FtpServerFixture())
+            using (Timer login = new Timer())
+            {
+                // FtpLogin opens from FolderSelect's answer, while the other timer's Tick runs
+                login.Interval = 100;
+                login.Tick += (s, e) =>
+                {
+                    FtpLogin l = Application.OpenForms.OfType<FtpLogin>().FirstOrDefault(f => f.Visible);
+                    if (l != null)
+                    {
+                        l.textBoxServerName.Text = ftp.Url;
+                        l.textBoxDirectory.Text = "up";
+                        l.textBoxUserName.Text = FtpServerFixture.User;
+                        l.textBoxPassword.Text = FtpServerFixture.Password;
+                        l.buttonOk.PerformClick();
+                    }
+                };
+                login.Start();
+                Directory.CreateDirectory(Path.Combine(ftp.Root, "up"));
+                string source = makeTree("source");
+                Form1 form1 = start();
+                newScene(form1, "ftp " + Guid.NewGuid(), source, 0, "", 2, null);
+                Assert.Equal(tree(source), tree(Path.Combine(ftp.Root, "up")));
+
+                File.WriteAllText(Path.Combine(source, "a.txt"), "changed");
+                grid(form1).rows.Single(r => r.sourceRowName == "a.txt").grdRow.Selected = true;
+                call(form1, "toolStripButtonCheckAll_Click", null, null);
+                answers[typeof(DoubleCheck)] = f => ((DoubleCheck)f).buttonOk.PerformClick();
+                call(form1, "toolStripButtonWriteToRight_Click", null, null);
+                Assert.Equal("changed", File.ReadAllText(Path.Combine(ftp.Root, "up", "a.txt")));
+            }
+        }
+
         // File > New Scene Point, filled in as a user does; waits until the compare that follows is shown
         private void newScene(Form1 form1, string name, string source, int sourceType, string dest, int destType, string reply)
         {
@@ -178,6 +251,8 @@ namespace MySync.Tests
                 fs.comboBoxRightMode.SelectedIndex = destType;
                 fs.textBoxSource.Text = source;
                 fs.textBoxDestination.Text = dest;
+                if (destType == 2)
+                    ((Button)fs.Controls["buttonBrowseDest"]).PerformClick();
                 fs.buttonOk.PerformClick();
             };
             messageReply = reply;
