@@ -916,7 +916,9 @@ namespace MySync
                     DialogResult m2 = frmSelectAnotherFolder.ShowDialog();
                     if (m2 == DialogResult.OK)
                     {
+                        goThroughPathChanged = false;
                         comboBoxSourcePath.Text = frmSelectAnotherFolder.textBox1.Text;
+                        goThroughPathChanged = true;
                         comboBoxLeftMode.SelectedIndex = frmSelectAnotherFolder.comboBoxMode.SelectedIndex;
                         if (frmSelectAnotherFolder.checkBoxSave.Checked)
                         {
@@ -1009,7 +1011,9 @@ namespace MySync
                     DialogResult m2 = frmSelectAnotherFolder.ShowDialog();
                     if (m2 == DialogResult.OK)
                     {
+                        goThroughPathChanged = false;
                         comboBoxDestPath.Text = frmSelectAnotherFolder.textBox1.Text;
+                        goThroughPathChanged = true;
                         comboBoxRightMode.SelectedIndex = frmSelectAnotherFolder.comboBoxMode.SelectedIndex;
                         if (frmSelectAnotherFolder.checkBoxSave.Checked)
                         {

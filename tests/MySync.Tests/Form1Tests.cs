@@ -256,15 +256,21 @@ namespace MySync.Tests
                 fs.buttonOk.PerformClick();
             };
             messageReply = reply;
+            compare(form1, () => call(form1, "newSyncPointToolStripMenuItem_Click", null, null));
+            answers.Remove(typeof(FolderSelect));
+        }
+
+        // runs a job that ends in a compare and waits until the compare is shown
+        private void compare(Form1 form1, Action job)
+        {
             field(form1, "hasScaned", false);
-            call(form1, "newSyncPointToolStripMenuItem_Click", null, null);
+            job();
             DateTime until = DateTime.Now.AddSeconds(60);
             while (!(bool)field(form1, "hasScaned") || ((BackgroundWorker)field(form1, "backgroundWorker1")).IsBusy)
             {
                 Assert.True(DateTime.Now < until, "the compare did not finish");
                 Application.DoEvents();
             }
-            answers.Remove(typeof(FolderSelect));
         }
 
         private string messageReply;
