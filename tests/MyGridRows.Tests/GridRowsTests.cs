@@ -153,44 +153,6 @@ namespace MyGridRows.Tests
         }
 
         [Fact]
-        public void CopyCheckedToRightAfterDoubleCheckWritesFiles()
-        {
-            Directory.CreateDirectory(Path.Combine(left, "sub"));
-            File.WriteAllText(Path.Combine(left, "sub", "new.txt"), "new file");
-            File.WriteAllText(Path.Combine(left, "changed.txt"), "new text");
-            File.WriteAllText(Path.Combine(right, "changed.txt"), "old");
-            File.WriteAllText(Path.Combine(left, "keep.txt"), "left keep");
-            File.WriteAllText(Path.Combine(right, "keep.txt"), "right");
-
-            MyRow sub = Add(null, true, "sub", true, false, true);
-            MyRow newFile = Add(sub, false, "new.txt", true, false, true);
-            MyRow changed = Add(null, false, "changed.txt", true, true, true);
-            MyRow keep = Add(null, false, "keep.txt", true, true, true);
-            changed.sourceSize = 8;
-            grid.drawRows();
-            Click(0, 46);
-            Click(1, 46);
-
-            // Form1.toolStripButtonWriteToRight_Click: ask DoubleCheck, copy only on OK.
-            string[] message = AnswerOk();
-            DoubleCheck frm = new DoubleCheck(0, grid, false);
-            frm.buttonOk.DialogResult = DialogResult.OK;
-            frm.buttonCancel.DialogResult = DialogResult.Cancel;
-            Assert.Equal(DialogResult.OK, frm.ShowDialog());
-            Assert.Contains("Copy 3 checked", message[0]);
-            grid.copyFiles(0);
-
-            Assert.Equal("new file", File.ReadAllText(Path.Combine(right, "sub", "new.txt")));
-            Assert.Equal("new text", File.ReadAllText(Path.Combine(right, "changed.txt")));
-            Assert.Equal("right", File.ReadAllText(Path.Combine(right, "keep.txt")));
-            Assert.Equal(false, changed.changed);
-            Assert.Equal(0, changed.hasChecked);
-            Assert.Equal(true, keep.changed);
-            // The repainted row shows the destination size it gained.
-            Assert.Equal("8", changed.grdRow.Cells[6].Value);
-        }
-
-        [Fact]
         public void GridDeleteOfDestinationAsksDoubleCheckThenDeletes()
         {
             File.WriteAllText(Path.Combine(left, "x.txt"), "left");

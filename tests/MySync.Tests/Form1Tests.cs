@@ -232,7 +232,7 @@ namespace MySync.Tests
                 Assert.Equal(tree(source), tree(Path.Combine(ftp.Root, "up")));
 
                 File.WriteAllText(Path.Combine(source, "a.txt"), "changed");
-                grid(form1).rows.Single(r => r.sourceRowName == "a.txt").grdRow.Selected = true;
+                select(form1, row(form1, "a.txt"));
                 call(form1, "toolStripButtonCheckAll_Click", null, null);
                 answers[typeof(DoubleCheck)] = f => ((DoubleCheck)f).buttonOk.PerformClick();
                 call(form1, "toolStripButtonWriteToRight_Click", null, null);
