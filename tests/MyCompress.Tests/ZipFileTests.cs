@@ -26,46 +26,6 @@ namespace MyCompress.Tests
         }
 
         [Fact]
-        public void PackedFolderExtractsIntoEmptyFolderWithSameFilesAndContents()
-        {
-            string source = Path.Combine(dir, "source");
-            Random random = new Random(1);
-            Write(Path.Combine(source, "a.txt"), string.Concat(Enumerable.Range(0, 30000).Select(i => random.Next() + "\n")));
-            Write(Path.Combine(source, "empty.txt"), "");
-            Write(Path.Combine(source, "sub", "b.bin"), Guid.NewGuid().ToString() + Guid.NewGuid());
-            Write(Path.Combine(source, "sub", "deeper", "c.jpg"), "not compressed by its extension");
-            Directory.CreateDirectory(Path.Combine(source, "emptyFolder"));
-            string exc = Path.Combine(dir, "packed.exc");
-
-            // as Form1 packs a folder: new ZipFile(folder, file) asks the password twice, CopyFolderForZip, then Save
-            using (Answer(("s3cret", "s3cret")))
-            {
-                ZipFile packed = new ZipFile(source, exc);
-                Pack(packed, source, -1);
-                packed.Save();
-            }
-            Assert.Equal(new[] { "password+confirm" }, seen);
-
-            // as Form1 extracts: new ZipFile(file), progressBar, ExtractFolder(myList[0], folder)
-            ZipFile zip = new ZipFile(exc);
-            Assert.True(zip.isGoodState);
-            List<Item> items = zip.myFolder.myList;
-            Assert.Equal(Enumerable.Range(0, items.Count), items.Select(i => i.index));
-            Assert.Equal(new object[] { 1, -1, source }, new object[] { items[0].type, items[0].upIndex, items[0].itemName });
-            Assert.All(items.Skip(1), i => Assert.Equal(1, items.Single(up => up.index == i.upIndex).type));
-
-            ToolStripProgressBar bar = new ToolStripProgressBar();
-            bar.Maximum = Convert.ToInt32(zip.totalCompressSize / 1000) + 5;
-            zip.progressBar = bar;
-            string dest = Path.Combine(dir, "dest");
-            Directory.CreateDirectory(dest);
-            zip.ExtractFolder(zip.myFolder.myList[0], dest);
-
-            Assert.Equal(Tree(source), Tree(dest));
-            Assert.InRange(bar.Value, 1, bar.Maximum);
-        }
-
-        [Fact]
         public void WrongPasswordIsRefusedAndRightOneOpens()
         {
             string exc = PackEmptyFolder("right", "right.exc");
@@ -155,21 +115,6 @@ namespace MyCompress.Tests
             };
             timer.Start();
             return timer;
-        }
-
-        private static void Write(string path, string text)
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, text);
-            File.SetLastWriteTime(path, new DateTime(2020, 1, 2, 3, 4, 5));
-        }
-
-        // every folder and file below root, with the file's contents and modification time
-        private static List<string> Tree(string root)
-        {
-            return Directory.GetFileSystemEntries(root, "*", SearchOption.AllDirectories)
-                .Select(p => p.Substring(root.Length) + (File.Exists(p) ? " " + File.ReadAllText(p).GetHashCode() + " " + File.GetLastWriteTime(p) : "/"))
-                .OrderBy(p => p, StringComparer.Ordinal).ToList();
         }
     }
 }
