@@ -102,19 +102,11 @@ namespace MySync.Tests
             string exc = Path.Combine(dir, "packed.exc");
             string back = Path.Combine(dir, "back");
             Directory.CreateDirectory(back);
-            int passwordDialogs = 0;
-            answers[typeof(SetPassword)] = f =>
-            {
-                SetPassword sp = (SetPassword)f;
-                passwordDialogs++;
-                sp.textBoxPassword.Text = "pa55";
-                sp.textBoxConfirm.Text = "pa55";
-                sp.buttonOk.PerformClick();
-            };
+            int[] passwordDialogs = answerPassword("pa55");
             Form1 form1 = start();
 
             newScene(form1, "pack " + Guid.NewGuid(), source, 0, exc, 1, null);
-            Assert.Equal(1, passwordDialogs);
+            Assert.Equal(1, passwordDialogs[0]);
             Assert.Equal(7, grid(form1).rows.Count);
             Assert.All(grid(form1).rows, r => Assert.False(r.changed));
 
@@ -238,6 +230,21 @@ namespace MySync.Tests
                 call(form1, "toolStripButtonWriteToRight_Click", null, null);
                 Assert.Equal("changed", File.ReadAllText(Path.Combine(ftp.Root, "up", "a.txt")));
             }
+        }
+
+        // answers each SetPassword with the password; counts the times it asks
+        private int[] answerPassword(string password)
+        {
+            int[] asked = { 0 };
+            answers[typeof(SetPassword)] = f =>
+            {
+                SetPassword sp = (SetPassword)f;
+                asked[0]++;
+                sp.textBoxPassword.Text = password;
+                sp.textBoxConfirm.Text = password;
+                sp.buttonOk.PerformClick();
+            };
+            return asked;
         }
 
         // File > New Scene Point, filled in as a user does; waits until the compare that follows is shown

@@ -56,15 +56,7 @@ namespace MySync.Tests
             string exc = Path.Combine(dir, "packed.exc");
             string back = Path.Combine(dir, "back");
             Directory.CreateDirectory(back);
-            int passwordDialogs = 0;
-            answers[typeof(SetPassword)] = f =>
-            {
-                SetPassword sp = (SetPassword)f;
-                passwordDialogs++;
-                sp.textBoxPassword.Text = "pa55";
-                sp.textBoxConfirm.Text = "pa55";
-                sp.buttonOk.PerformClick();
-            };
+            int[] passwordDialogs = answerPassword("pa55");
             Form1 form1 = start();
             call(form1, "packFilesToolStripMenuItem_Click", null, null);
             ZipForm zf = Application.OpenForms.OfType<ZipForm>().Last();
@@ -79,7 +71,7 @@ namespace MySync.Tests
 
             folder.Text = source;
             zipWork(zf, "buttonPack");
-            Assert.Equal(1, passwordDialogs);
+            Assert.Equal(1, passwordDialogs[0]);
             folder.Text = back;
             zipWork(zf, "buttonExtract");
             Assert.Equal(tree(source), tree(back));
