@@ -139,13 +139,7 @@ namespace MySync.Tests
 
             // the scene list fills again when the sort order changes; Clear Database removes the chosen scene
             string name = (string)data(again).Tables["syncs"].Select("syncId = " + syncId)[0]["syncName"];
-            answers[typeof(Options)] = f =>
-            {
-                Options o = (Options)f;
-                (o.radioButtonByName.Checked ? o.radioButtonByTime : o.radioButtonByName).Checked = true;
-                o.buttonOk.PerformClick();
-            };
-            call(again, "optionToolStripMenuItem_Click", null, null);
+            changeSortOrder(again);
             Assert.Contains(name, ((ComboBox)field(again, "comboBoxSyncs")).Items.Cast<object>());
             answers[typeof(DeleteScenes)] = f =>
             {
@@ -179,14 +173,7 @@ namespace MySync.Tests
             ((selectHistoryTableAdapter)field(form1, "adpHistory")).Update((MySyncDataSet.selectHistoryDataTable)history);
 
             form1 = start();
-            // the scene list fills when the sort order changes
-            answers[typeof(Options)] = f =>
-            {
-                Options o = (Options)f;
-                (o.radioButtonByName.Checked ? o.radioButtonByTime : o.radioButtonByName).Checked = true;
-                o.buttonOk.PerformClick();
-            };
-            call(form1, "optionToolStripMenuItem_Click", null, null);
+            changeSortOrder(form1);
             ComboBox sourcePath = (ComboBox)field(form1, "comboBoxSourcePath");
             sourcePath.SelectedIndex = sourcePath.Items.IndexOf("/s.exc");
             Assert.Equal("ftp://127.0.0.1/d", ((ComboBox)field(form1, "comboBoxDestPath")).Text);
@@ -230,6 +217,18 @@ namespace MySync.Tests
                 call(form1, "toolStripButtonWriteToRight_Click", null, null);
                 Assert.Equal("changed", File.ReadAllText(Path.Combine(ftp.Root, "up", "a.txt")));
             }
+        }
+
+        // Tools > Options with the other scene sort order: the scene list fills
+        private void changeSortOrder(Form1 form1)
+        {
+            answers[typeof(Options)] = f =>
+            {
+                Options o = (Options)f;
+                (o.radioButtonByName.Checked ? o.radioButtonByTime : o.radioButtonByName).Checked = true;
+                o.buttonOk.PerformClick();
+            };
+            call(form1, "optionToolStripMenuItem_Click", null, null);
         }
 
         // answers each SetPassword with the password; counts the times it asks
