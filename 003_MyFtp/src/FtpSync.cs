@@ -102,6 +102,11 @@ namespace MyFtp
             }
             
             List<directryInfo> dirInfoList = fillToArray(reader);
+            if (dirInfoList == null)
+            {
+                listresp.Close();
+                return "listReadError";
+            }
            
             
             foreach (directryInfo subFold in dirInfoList)
@@ -191,7 +196,7 @@ namespace MyFtp
                     if (subFold.key % 2 == 1) 
                     { 
 
-                        listreq = (FtpWebRequest)WebRequest.Create(fld + "/" + subFold.name );
+                        listreq = (FtpWebRequest)WebRequest.Create(fld + "/" + Uri.EscapeDataString(subFold.name));
                         listreq.Credentials = new NetworkCredential(userName, password);
                         listreq.UsePassive = false;
                         listreq.Method = "MDTM";
@@ -225,9 +230,8 @@ namespace MyFtp
                 }
                 catch
                 {
-                    List<directryInfo> tDirInfo = dirInfoList;
                     reader.Close();
-                    return tDirInfo;
+                    return null;
                 }
                 if (dirStr == null)
                 {
@@ -240,6 +244,7 @@ namespace MyFtp
 
                 currentFold.subFold = dirStr.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 int indexInOriginaleStr = 0;
+                int nameToken = -1;
                 
                 
                 // A leading 'd' in the permission string marks a Unix folder. The "." and ".."
@@ -256,27 +261,32 @@ namespace MyFtp
                     { continue; }
 
                     currentFold.key = 0; 
-                    indexInOriginaleStr = dirStr.IndexOf(currentFold.subFold[8]);
+                    nameToken = 8;
                 }
 
                 else if (currentFold.subFold[0][0] == '-')
                 {
                     currentFold.key = 1;
-                    indexInOriginaleStr = dirStr.IndexOf(currentFold.subFold[8]);
+                    nameToken = 8;
                 }
                 else if (currentFold.str.IndexOf("<DIR>") > 15)
                 {
                     currentFold.key = 10;
-                    indexInOriginaleStr = dirStr.IndexOf(currentFold.subFold[3]);
+                    nameToken = 3;
                 }
                 else if (currentFold.subFold.Length >= 3 && currentFold.key==-1 && currentFold.subFold[0][0] > 47 && currentFold.subFold[0][0] < 58 && currentFold.subFold[1][0] > 47 && currentFold.subFold[1][0] < 58 && currentFold.subFold[2][0] > 47 && currentFold.subFold[2][0] < 58)
                 {
                     currentFold.key = 11;
-                    indexInOriginaleStr = dirStr.IndexOf(currentFold.subFold[3]);                    
+                    nameToken = 3;
                 }
                 // The name is taken from the token's position to the end of the line, so names
-                // containing spaces stay whole. For a line matching no rule, the index stays 0 and
-                // the whole line becomes the name.
+                // containing spaces stay whole. Each token is looked for after the one before it,
+                // so a name that also occurs earlier in the line is found in its own place. For a
+                // line matching no rule, the index stays 0 and the whole line becomes the name.
+                for (int i = 0; i <= nameToken; i++)
+                {
+                    indexInOriginaleStr = dirStr.IndexOf(currentFold.subFold[i], i == 0 ? 0 : indexInOriginaleStr + currentFold.subFold[i - 1].Length);
+                }
                 currentFold.name = dirStr.Substring(indexInOriginaleStr);
                 dirInfoList.Add(currentFold);
 

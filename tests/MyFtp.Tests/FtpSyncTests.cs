@@ -35,9 +35,12 @@ public class FtpSyncTests : IClassFixture<FtpServerFixture>
         DateTime fileTime = new DateTime(2021, 6, 7, 8, 9, 10);
         Directory.CreateDirectory(Path.Combine(dir, "old"));
         Directory.CreateDirectory(Path.Combine(dir, "new folder"));
+        Directory.CreateDirectory(Path.Combine(dir, "d"));
         File.WriteAllText(Path.Combine(dir, "one.txt"), "hello");
         File.WriteAllBytes(Path.Combine(dir, "two words.dat"), new byte[1234]);
         File.WriteAllBytes(Path.Combine(dir, "empty.bin"), new byte[0]);
+        File.WriteAllText(Path.Combine(dir, "r"), "abc");
+        File.WriteAllText(Path.Combine(dir, "C#notes.txt"), "x");
         foreach (string f in Directory.GetFiles(dir))
             File.SetLastWriteTimeUtc(f, fileTime);
         Directory.SetLastWriteTimeUtc(Path.Combine(dir, "old"), new DateTime(2020, 3, 5, 12, 30, 0));
@@ -47,14 +50,16 @@ public class FtpSyncTests : IClassFixture<FtpServerFixture>
         Assert.Null(fs.backMessage);
 
         Assert.Equal("Passed", OpenFtp(fs, ftp.Url + "/list"));
-        Assert.Equal(new[] { "new folder", "old" }, fs.currentFolders.ToArray().OrderBy(s => s));
-        Assert.Equal(new[] { "empty.bin", "one.txt", "two words.dat" }, fs.currentFiles.ToArray().OrderBy(s => s));
+        Assert.Equal(new[] { "d", "new folder", "old" }, fs.currentFolders.ToArray().OrderBy(s => s));
+        Assert.Equal(new[] { "C#notes.txt", "empty.bin", "one.txt", "r", "two words.dat" }, fs.currentFiles.ToArray().OrderBy(s => s));
         Assert.Equal(5, fs.currentFilesSize["one.txt"]);
         Assert.Equal(1234, fs.currentFilesSize["two words.dat"]);
         Assert.Equal(0, fs.currentFilesSize["empty.bin"]);
+        Assert.Equal(3, fs.currentFilesSize["r"]);
         Assert.Equal(new DateTime(2020, 3, 5), fs.currentFoldersModTime["old"]);
         Assert.Equal(recent, fs.currentFoldersModTime["new folder"]);
         Assert.Equal(fileTime, fs.currentFilesModTime["two words.dat"].ToUniversalTime());
+        Assert.Equal(fileTime, fs.currentFilesModTime["C#notes.txt"].ToUniversalTime());
     }
 
     [Fact]
