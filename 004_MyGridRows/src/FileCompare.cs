@@ -326,10 +326,12 @@ namespace MyGridRows
             if (leftTextChangedEventSet)
             {
                 this.toolStripTextBoxSource.TextChanged -= new System.EventHandler(this.toolStripTextBoxSource_TextChanged);
+                leftTextChangedEventSet = false;
             }
             if (rightTextChangedEventSet)
             {
                 this.toolStripTextBoxDest.TextChanged -= new System.EventHandler(this.toolStripTextBoxDest_TextChanged);
+                rightTextChangedEventSet = false;
             }
 
             if (toolStripComboBox1.SelectedIndex == -1)
@@ -769,10 +771,12 @@ namespace MyGridRows
             if (!leftTextChangedEventSet)
             {
                 this.toolStripTextBoxSource.TextChanged += new System.EventHandler(this.toolStripTextBoxSource_TextChanged);
+                leftTextChangedEventSet = true;
             }
             if (!rightTextChangedEventSet)
             {
                 this.toolStripTextBoxDest.TextChanged += new System.EventHandler(this.toolStripTextBoxDest_TextChanged);
+                rightTextChangedEventSet = true;
             }
 
             toolStripStatusLabel1.Text = "Left file Length: " + vFile1.lines0.Length.ToString();
@@ -785,8 +789,9 @@ namespace MyGridRows
         /// the two lines are equal and the vfile2 line was paired as changed, both become matches,
         /// with one recursion per line. cumBacks counts the recovered lines. If any were recovered,
         /// lines of vfileJustJumped from the first unrecovered line upward are marked extra. This
-        /// stops when the line decrease_the_start rows further up is a match, where
-        /// decrease_the_start counts the vfile2 lines still marked changed above the recovered run.
+        /// stops when the line decrease_the_start rows further up is a match or above the first
+        /// line, where decrease_the_start counts the vfile2 lines still marked changed above the
+        /// recovered run.
         /// </summary>
         private void back(int cumBacks, int backStart, int backStart2, VirtualFile vfileJustJumped, VirtualFile vfile2)
         {
@@ -822,10 +827,11 @@ namespace MyGridRows
                     }
                 }
 
-                // The bound is only a limit; the loop ends at the first match it meets.
+                // The bound is only a limit; the loop ends at the first match it meets, or where
+                // that line would be above the file's first line.
                 for (int ind = 0; ind <= 9999999; ind++)
                 {
-                    if (backStart - ind - decrease_the_start > -1 && vfileJustJumped.diffInfo[backStart - ind - decrease_the_start] == 0)
+                    if (backStart - ind - decrease_the_start < 0 || vfileJustJumped.diffInfo[backStart - ind - decrease_the_start] == 0)
                     {
                         return;
                     }
@@ -943,7 +949,7 @@ namespace MyGridRows
             // If the current block is on screen, step to the next one, wrapping to the first.
             // Otherwise go to the block calculateMarkRows found nearest. The index is valid here
             // because every compare ends in scrollHelp, which sets it whenever a block exists.
-            if (beginScrollLoc <= tails[currentShearchLoc] && endScrollLoc >= heads[currentShearchLoc])
+            if (beginScrollLoc <= tails[currentShearchLoc] && endScrollLoc > heads[currentShearchLoc])
             {
                 currentShearchLoc++;
             }
@@ -966,7 +972,7 @@ namespace MyGridRows
                 return;
             }
             // Same as the next button, stepping backwards and wrapping to the last block.
-            if (beginScrollLoc <= tails[currentShearchLoc] && endScrollLoc >= heads[currentShearchLoc])
+            if (beginScrollLoc <= tails[currentShearchLoc] && endScrollLoc > heads[currentShearchLoc])
             {
                 currentShearchLoc--;
             }
@@ -1231,6 +1237,7 @@ namespace MyGridRows
                     break;
                 }
             }
+            gMapLeft.Dispose();
             return mapLeft;
         }
 
@@ -1511,6 +1518,7 @@ namespace MyGridRows
             {
 
             }
+            m.Dispose();
         }
 
         /// <summary>
@@ -1623,7 +1631,7 @@ namespace MyGridRows
 
             for (int i = 0; i < heads.Count; i++)
             {
-                for (int j = beginScrollLoc; j <= endScrollLoc; j++)
+                for (int j = beginScrollLoc; j < endScrollLoc; j++)
                 {
                     if (j >= heads[i] && j <= tails[i])
                     {

@@ -123,8 +123,7 @@ namespace MyGridRows
 
         public int lookNextSameLine(int startLineNo, int lengthLimit, string comeLine)
         {
-            // The -1 keeps the last line of the file, or of the window, from ever being returned.
-            for (int i = startLineNo; i < Math.Min(startLineNo + lengthLimit, lines.Length)-1; i++)
+            for (int i = startLineNo; i < Math.Min(startLineNo + lengthLimit, lines.Length); i++)
             {
                 if (getLine(i) == comeLine)
                 {
@@ -222,7 +221,7 @@ namespace MyGridRows
 
             
 
-            for (int i = startLineNo; i < Math.Min(startLineNo + lengthLimit, lines.Length) - 1; i++)
+            for (int i = startLineNo; i < Math.Min(startLineNo + lengthLimit, lines.Length); i++)
             {
 
                 notUseLine2 = (i < startLineNo + line2Limit);

@@ -46,6 +46,18 @@ namespace MySync.Tests
             Assert.Equal(new[] { "alpha", "bravo", "charlie", "delta", "echo", "foxtrot", "golf", "new line", "hotel", "india" }, File.ReadAllLines(left));
             Assert.Equal(new[] { "alpha", "bravo changed", "charlie", "echo", "foxtrot", "golf", "new line", "hotel", "india" }, File.ReadAllLines(right));
             Assert.EndsWith("/2", counter.Text);
+
+            // an extra first line like the right's first line: that line alone is only on the left
+            File.WriteAllLines(left, new[] { "alpha1", "alpha", "bravo", "charlie" });
+            File.WriteAllLines(right, new[] { "alpha", "bravo", "charlie" });
+            fc.toolStripButtonCompare.PerformClick();
+            Assert.Equal(new[] { 2, 0, 0, 0 }, (List<int>)field(fc, "infor1"));
+            // the only line like the right's "zulu" is the left's last line
+            File.WriteAllLines(left, new[] { "alpha", "bravo", "charlie", "zulu" });
+            File.WriteAllLines(right, new[] { "alpha", "zulu" });
+            fc.toolStripButtonCompare.PerformClick();
+            Assert.Equal(new[] { 0, 2, 2, 0 }, (List<int>)field(fc, "infor1"));
+            Assert.Equal(new[] { 0, 3, 3, 0 }, (List<int>)field(fc, "infor2"));
             fc.Close();
         }
 
