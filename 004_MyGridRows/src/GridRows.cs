@@ -193,7 +193,7 @@ namespace MyGridRows
 
             // AsOrdered keeps the PLINQ results in rows order; without it the tree would come out
             // in arbitrary order. The foreach itself runs on the UI thread.
-            ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.level == 1 select srow;
+            ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.level == 1 && srow.isLive == true select srow;
             foreach (MyRow srow in s22)
             {
                 srow.showingIndex = this.showedRows.Count;
@@ -926,6 +926,7 @@ namespace MyGridRows
                         catch (Exception)
                         {
                             MessageBox.Show("You can't delete the Folder: \r\n" + dstName + " \r\nin this program. Please delete it manually later or run this program as administrator.");
+                            return copyed;
                         }
                     }
                     else if (dstMedia == 1)
@@ -967,8 +968,9 @@ namespace MyGridRows
             {
                 // intergratedCopy returns the path written, or the path read from when no target
                 // path was given or derived; that path becomes the row's path for the written
-                // side.
+                // side. A failed disk copy returns null and leaves the row as it was.
                 dstName = intergratedCopy(tmpRow, dstName, direction);
+                if (dstName == null) return copyed;
 
                 tmpRow.changed = false;
                 if (direction == 0)
@@ -1053,7 +1055,7 @@ namespace MyGridRows
                             Directory.SetLastWriteTime(dstName, Directory.GetLastWriteTime(srcName));
                     }
                     tmpDirectory = Directory.GetLastWriteTime(dstName);
-                    shName = tmpRow.sourceRowName;
+                    shName = direction == 0 ? tmpRow.sourceRowName : tmpRow.destRowName;
                 }
                 else if (dstMedia == 1)
                 {
@@ -1077,7 +1079,7 @@ namespace MyGridRows
                     }
                     // FTP folders get the current time; none is read back from the server.
                     tmpDirectory = System.DateTime.Now;
-                    shName = tmpRow.sourceRowName;
+                    shName = direction == 0 ? tmpRow.sourceRowName : tmpRow.destRowName;
                 }
 
                 if (direction == 0)
@@ -1431,7 +1433,9 @@ namespace MyGridRows
                     {
                         if (direction == 0)
                         {
-                            if (!destIsZip)
+                            if (this.syncMode % 10 == 2)
+                                FtpAction.Delete(row.pathDest, this.ftpDestUserName, this.ftpDestPassword, false);
+                            else if (!destIsZip)
                                 this.deleteFile(row.pathDest);
                             else
                                 destZipFile.WillDeleteItem(row.destItm);
@@ -1443,6 +1447,8 @@ namespace MyGridRows
                     {
                         if (direction == 0)
                             intergratedCopy(row, "", 0);
+                        else if (this.syncMode / 10 == 2)
+                            FtpAction.Delete(row.pathSource, this.ftpSourceUserName, this.ftpSourcePassword, false);
                         else if (!sourceIsZip)
                             this.deleteFile(row.pathSource);
                         else
@@ -1465,7 +1471,9 @@ namespace MyGridRows
                         // the snapshot. Otherwise the folder is copied back to the source.
                         if (row.sourceDeletedAfterDataBase && !row.destChangedAfterDataBase && !row.destAddedAfterDataBase)
                         {
-                            if (!destIsZip)
+                            if (this.syncMode % 10 == 2)
+                                FtpAction.Delete(row.pathDest, this.ftpDestUserName, this.ftpDestPassword, true);
+                            else if (!destIsZip)
                                 Directory.Delete(row.pathDest, true);
                             else
                                 destZipFile.DeleteFolder(row.destItm);
@@ -1478,7 +1486,9 @@ namespace MyGridRows
                         if (row.destDeletedAfterDataBase && !row.sourceChangedAfterDataBase && !row.sourceAddedAfterDataBase)
                         {
 
-                            if (!sourceIsZip)
+                            if (this.syncMode / 10 == 2)
+                                FtpAction.Delete(row.pathSource, this.ftpSourceUserName, this.ftpSourcePassword, true);
+                            else if (!sourceIsZip)
                                 Directory.Delete(row.pathSource, true);
                             else
                                 sourceZipFile.DeleteFolder(row.sourceItm);
@@ -1638,6 +1648,7 @@ namespace MyGridRows
         /// <summary>
         /// Copies one file between the two media given by syncMode; direction 0 writes the
         /// destination and 1 the source. An empty name2 means the target path is derived here.
+        /// Returns null when a disk copy failed.
         /// </summary>
         private string intergratedCopy(MyRow row, string name2, int direction) // Direction O: from source 1: from destination
         {
@@ -1668,26 +1679,27 @@ namespace MyGridRows
                         {
                             // On access denied, attributes on the target are cleared and the copy
                             // is retried, at most three times. Any other error, or a fourth
-                            // denial, is reported and the method carries on without throwing.
+                            // denial, is reported and the method returns null.
                             if (ee is UnauthorizedAccessException && retry < 3)
                             {
                                 FileAttributes attri = File.GetAttributes(name2);
                                 if ((attri & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
                                 {
-                                    File.SetAttributes(name2, attri ^ FileAttributes.ReadOnly);
+                                    File.SetAttributes(name2, attri ^= FileAttributes.ReadOnly);
                                 }
                                 if ((attri & FileAttributes.Archive) == FileAttributes.Archive)
                                 {
-                                    File.SetAttributes(name2, attri ^ FileAttributes.Archive);
+                                    File.SetAttributes(name2, attri ^= FileAttributes.Archive);
                                 }
                                 if ((attri & FileAttributes.Hidden) == FileAttributes.Hidden)
                                 {
-                                    File.SetAttributes(name2, attri ^ FileAttributes.Hidden);
+                                    File.SetAttributes(name2, attri ^= FileAttributes.Hidden);
                                 }
                                 retry++;
                                 continue;
                             }
                             MessageBox.Show("File " + name2 + " can't save back so move it to somewhere manually then try again.");
+                            return null;
                         }
                         break;                        
                     }                    
@@ -1792,20 +1804,21 @@ namespace MyGridRows
                                FileAttributes attri = File.GetAttributes(name2);
                                if ((attri & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
                                {
-                                   File.SetAttributes(name2, attri ^ FileAttributes.ReadOnly);
+                                   File.SetAttributes(name2, attri ^= FileAttributes.ReadOnly);
                                }
                                if ((attri & FileAttributes.Archive) == FileAttributes.Archive)
                                {
-                                   File.SetAttributes(name2, attri ^ FileAttributes.Archive);
+                                   File.SetAttributes(name2, attri ^= FileAttributes.Archive);
                                }
                                if ((attri & FileAttributes.Hidden) == FileAttributes.Hidden)
                                {
-                                   File.SetAttributes(name2, attri ^ FileAttributes.Hidden);
+                                   File.SetAttributes(name2, attri ^= FileAttributes.Hidden);
                                }
                                retry++;
                                continue;
                             }
                             MessageBox.Show("File " + name2 + " can't save back so move it to somewhere manually then try again.");
+                            return null;
                         }
                         break;
                     }
@@ -1892,6 +1905,27 @@ namespace MyGridRows
 
         private void intergratedCopyFolder(MyRow row, int direction)
         {
+            int srcMedia = direction == 0 ? this.syncMode / 10 : this.syncMode % 10;
+            int dstMedia = direction == 0 ? this.syncMode % 10 : this.syncMode / 10;
+            if ((srcMedia == 2 || dstMedia == 2) && dstMedia != 1)
+            {
+                // The folder copies below work on disk and zip paths only. With an FTP side the
+                // folder is made on the written side and each live row in it is copied on its own.
+                string name2 = Path.Combine(direction == 0 ? this.rootPathDest : this.rootPathSource, this.upLoop4WholePath(row)).Replace('\\', '/');
+                if (dstMedia == 2)
+                    FtpAction.CreateFolder(name2, direction == 0 ? this.ftpDestUserName : this.ftpSourceUserName, direction == 0 ? this.ftpDestPassword : this.ftpSourcePassword);
+                else
+                    Directory.CreateDirectory(name2);
+                ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
+                foreach (MyRow subRow in s22)
+                {
+                    if (subRow.isFolder)
+                        intergratedCopyFolder(subRow, direction);
+                    else
+                        intergratedCopy(subRow, "", direction);
+                }
+                return;
+            }
             if (direction == 1)
             {
                 if (!this.sourceIsZip && !this.destIsZip) //directly copy
@@ -2527,6 +2561,7 @@ namespace MyGridRows
         /// </summary>
         private void dataGridView1_DoubleClick(object sender, EventArgs e)
         {
+            if (this.dataGridView1.SelectedRows.Count == 0) return;
             MyRow row = (MyRow)dataGridView1.SelectedRows[0].Tag;
             if (mouseClickLocX > (row.level - 1) * 20 && mouseClickLocX < row.level * 20)
             {
@@ -2645,7 +2680,11 @@ namespace MyGridRows
                     dlg4FileCompare.toolStripButtonCompare_Click(null, null);
                 }
                 else
+                {
+                    // The download started above must not open the compare when it completes.
+                    this.callFromDoubleClick = false;
                     MessageBox.Show("Sorry file comparison doesn't support ftp.");
+                }
             }
         }
         public int status { get; set; }
@@ -2722,6 +2761,7 @@ namespace MyGridRows
         /// </summary>
         private void openLeftToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (this.dataGridView1.SelectedRows.Count == 0) return;
             MyRow row = (MyRow)dataGridView1.SelectedRows[0].Tag;
             if (row.isFolder)
             {
@@ -2764,7 +2804,7 @@ namespace MyGridRows
                 }
 
                 sourceFile = tmpTmp.ToString();
-                downloadFile2(this.ftpSourceDownload, row.pathSource, sourceFile, ftpSourceUserName, ftpSourcePassword);
+                FtpAction.Download(row.pathSource, sourceFile, ftpSourceUserName, ftpSourcePassword);
                 sourceFile = Path.GetFullPath(sourceFile);
 
             }
@@ -2785,7 +2825,7 @@ namespace MyGridRows
                     if (e1.ErrorCode == -2147467259) //HRESULT:0x80004005 (E_FAIL)
                     {
                         //思路：调用windows提供的对话框
-                        string tmp = Path.GetExtension(sourceFile);
+                        string tmp = sourceFile;
                         Process.Start(new ProcessStartInfo(@"C:\WINDOWS\system32\rundll32.exe") { Arguments = @"C:\WINDOWS\system32\shell32.dll, OpenAs_RunDLL " + tmp });
 
                     }
@@ -2795,6 +2835,7 @@ namespace MyGridRows
 
         private void openRightToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (this.dataGridView1.SelectedRows.Count == 0) return;
             MyRow row = (MyRow)dataGridView1.SelectedRows[0].Tag;
             if (row.isFolder)
             {
@@ -2835,7 +2876,7 @@ namespace MyGridRows
                 }
 
                 destFile = tmpTmp.ToString();
-                downloadFile2(this.ftpDestDownload, row.pathDest, destFile, ftpDestUserName, ftpDestPassword);
+                FtpAction.Download(row.pathDest, destFile, ftpDestUserName, ftpDestPassword);
                 destFile = Path.GetFullPath(destFile);
 
             }
@@ -2856,7 +2897,7 @@ namespace MyGridRows
                     if (e1.ErrorCode == -2147467259) //HRESULT:0x80004005 (E_FAIL)
                     {
                         //思路：调用windows提供的对话框
-                        string tmp = Path.GetExtension(destFile);
+                        string tmp = destFile;
                         Process.Start(new ProcessStartInfo(@"C:\WINDOWS\system32\rundll32.exe") { Arguments = @"C:\WINDOWS\system32\shell32.dll, OpenAs_RunDLL " + tmp });
 
                     }

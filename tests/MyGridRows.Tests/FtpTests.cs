@@ -24,7 +24,7 @@ public class FtpTests : IClassFixture<FtpServerFixture>
         this.ftp = ftp;
     }
 
-    static int MessageBoxes(Action call)
+    internal static int MessageBoxes(Action call)
     {
         int shown = 0;
         Timer timer = new Timer();

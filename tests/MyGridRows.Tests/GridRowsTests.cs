@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
@@ -9,7 +10,7 @@ using Xunit;
 
 namespace MyGridRows.Tests
 {
-    public class GridRowsTests : IDisposable
+    public class GridRowsTests : IDisposable, IClassFixture<FtpServerFixture>
     {
         // One solid colour per imageList1 index, so the name cell picture tells which glyph is where.
         private static readonly Color[] colors =
@@ -21,9 +22,11 @@ namespace MyGridRows.Tests
         private readonly Form form = new Form();
         private readonly Gridrows grid;
         private readonly string left, right;
+        private readonly FtpServerFixture ftp;
 
-        public GridRowsTests()
+        public GridRowsTests(FtpServerFixture ftp)
         {
+            this.ftp = ftp;
             // Gridrows loads ../images/unChecked.ico, so run from the program's bin folder as Form1 does.
             Directory.SetCurrentDirectory(Path.Combine(Path.GetDirectoryName(SourceFile()), "../../001_MySync/bin"));
             ImageList list = new ImageList();
@@ -158,10 +161,13 @@ namespace MyGridRows.Tests
             File.WriteAllText(Path.Combine(left, "x.txt"), "left");
             File.WriteAllText(Path.Combine(right, "x.txt"), "right");
             File.WriteAllText(Path.Combine(right, "y.txt"), "right");
+            File.WriteAllText(Path.Combine(right, "z.txt"), "right");
             MyRow x = Add(null, false, "x.txt", true, true, true);
-            Add(null, false, "y.txt", false, true, true);
+            MyRow y = Add(null, false, "y.txt", false, true, true);
+            Add(null, false, "z.txt", false, true, true);
             grid.drawRows();
             Click(0, 46);
+            Click(2, 46);
 
             string[] message = AnswerOk();
             // The grid's context menu item "Delete Destination for checked Items".
@@ -169,12 +175,64 @@ namespace MyGridRows.Tests
                 .GetField("deleteDestinationItemsToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid);
             item.PerformClick();
 
-            Assert.Contains("Delete 1 checked item(s) on the destination", message[0]);
+            Assert.Contains("Delete 2 checked item(s) on the destination", message[0]);
             Assert.False(File.Exists(Path.Combine(right, "x.txt")));
+            Assert.False(File.Exists(Path.Combine(right, "z.txt")));
             Assert.True(File.Exists(Path.Combine(right, "y.txt")));
             Assert.True(File.Exists(Path.Combine(left, "x.txt")));
             Assert.Equal("", x.pathDest);
             Assert.Equal("", x.grdRow.Cells[7].Value);
+
+            // drawn anew, the grid shows the rows left: z.txt, gone from both sides, is not among them
+            grid.dataGridView1.Rows.Clear();
+            grid.drawRows();
+            Assert.Equal(new[] { x, y }, grid.dataGridView1.Rows.Cast<DataGridViewRow>().Select(r => r.Tag));
+        }
+
+        // Rows of a disk source and an FTP destination (syncMode 2), as Form1 sets them up.
+        private void FtpDestination()
+        {
+            grid.syncMode = 2;
+            grid.rootPathDest = ftp.Url;
+            grid.ftpDestUserName = FtpServerFixture.User;
+            grid.ftpDestPassword = FtpServerFixture.Password;
+            grid.ftpDestDownload = grid.FtpDownload();
+        }
+
+        [Fact]
+        public void SyncWithFtpDestinationUploadsFolderOnlyOnSource()
+        {
+            Directory.CreateDirectory(Path.Combine(left, "F"));
+            File.WriteAllText(Path.Combine(left, "F", "f.txt"), "left");
+            FtpDestination();
+            MyRow folder = Add(null, true, "F", true, false, true);
+            Add(folder, false, "f.txt", true, false, true);
+
+            Assert.Equal(0, FtpTests.MessageBoxes(() => grid.doSync()));
+            Assert.Equal("left", File.ReadAllText(Path.Combine(ftp.Root, "F", "f.txt")));
+        }
+
+        [Fact]
+        public void DoubleClickWithFtpDestinationOnlySaysCompareIsNotSupported()
+        {
+            File.WriteAllText(Path.Combine(left, "g.txt"), "left");
+            File.WriteAllText(Path.Combine(ftp.Root, "g.txt"), "right");
+            FtpDestination();
+            MyRow g = Add(null, false, "g.txt", true, false, true);
+            g.pathDest = ftp.Url + "/g.txt";
+            grid.drawRows();
+            grid.dataGridView1.Rows[0].Selected = true;
+
+            Assert.Equal(1, FtpTests.MessageBoxes(() =>
+            {
+                typeof(Gridrows).GetMethod("dataGridView1_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(grid, new object[] { grid.dataGridView1, EventArgs.Empty });
+                // until the download started for the right file has ended
+                for (DateTime until = DateTime.Now.AddSeconds(30); grid.status == 0 && DateTime.Now < until; )
+                    Application.DoEvents();
+            }));
+            Assert.Equal(1, grid.status);
+            Assert.DoesNotContain(Application.OpenForms.OfType<FileCompare>(), f => f.Visible);
         }
     }
 }

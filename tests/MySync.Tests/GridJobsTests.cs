@@ -42,6 +42,15 @@ namespace MySync.Tests
             Assert.Equal(true, row(form1, "a.txt").changed);
             Assert.Equal(true, row(form1, "sub").changed);
 
+            // Copy to Right of a file gone from the left since the compare: it says so and the row stays changed
+            File.Move(Path.Combine(source, "a.txt"), Path.Combine(dir, "a.away"));
+            select(form1, row(form1, "a.txt"));
+            call(form1, "toolStripButtonCheckAll_Click", null, null);
+            call(form1, "toolStripButtonWriteToRight_Click", null, null);
+            Assert.Contains(seen, m => m.EndsWith("can't save back so move it to somewhere manually then try again."));
+            Assert.Equal(true, row(form1, "a.txt").changed);
+            File.Move(Path.Combine(dir, "a.away"), Path.Combine(source, "a.txt"));
+
             // Copy to Right: the row selected and checked with the toolbar's Check button
             select(form1, row(form1, "a.txt"));
             call(form1, "toolStripButtonCheckAll_Click", null, null);
@@ -64,6 +73,7 @@ namespace MySync.Tests
 
             Assert.Equal(new[] {
                 "Sync 3 different item(s) both ways between the source (left) and the destination (right)?",
+                "Copy 1 checked item(s) from the source (left) to the destination (right)?",
                 "Copy 1 checked item(s) from the source (left) to the destination (right)?",
                 "Copy 4 checked item(s) from the destination (right) to the source (left)?" }, confirmed);
         }
@@ -117,6 +127,11 @@ namespace MySync.Tests
             select(form1, row(form1, "c.txt"));
             call(form1, "toolStripButtonCheckAll_Click", null, null);
             Assert.Equal(new[] { 1, 0, 0, 0 }, new[] { "a.txt", "c.txt", "deep", "sub" }.Select(n => row(form1, n).hasChecked));
+
+            // with no row selected, a double click or Open Left Selected File does nothing
+            call(g, "dataGridView1_DoubleClick", g.dataGridView1, EventArgs.Empty);
+            call(g, "openLeftToolStripMenuItem_Click", null, null);
+            Assert.DoesNotContain(Application.OpenForms.OfType<FileCompare>(), f => f.Visible);
 
             // a double click on a changed file compares its two sides in FileCompare
             click(form1, row(form1, "a.txt"), 150);
