@@ -193,8 +193,11 @@ namespace MySync
                 else if (workingMode == 12)
                 {
                     gridRows.sourceZipFile = new ZipFile(currentSourceFolder);
-                    toolStripProgressBar1.Maximum = Convert.ToInt32((gridRows.sourceZipFile.totalCompressSize) / 1000);
-                    toolStripProgressBar1.Maximum *= 2;
+                    Invoke((MethodInvoker)delegate
+                    {
+                        toolStripProgressBar1.Maximum = Convert.ToInt32((gridRows.sourceZipFile.totalCompressSize) / 1000);
+                        toolStripProgressBar1.Maximum *= 2;
+                    });
                     gridRows.sourceZipFile.progressBar = toolStripProgressBar1;
                     gridRows.sourceZipFile.ExtractFolder(gridRows.sourceZipFile.myFolder.myList[0], comFolderTmpL);
 
@@ -211,7 +214,17 @@ namespace MySync
         private void backgroundWorker_RunWorkerCompleted(
             object sender, RunWorkerCompletedEventArgs e)
         {
-            if (sender.Equals(backgroundWorker1))
+            if (e != null && e.Error != null)
+            {
+                toolStripProgressBar1.Visible = false;
+                comeFromNewSyncPointToolStripMenuItem = false;
+                if (sender.Equals(backgroundWorker1))
+                {
+                    gridRows.clear();
+                }
+                MessageBox.Show(e.Error.Message);
+            }
+            else if (sender.Equals(backgroundWorker1))
             {
                 toolStripProgressBar1.Value = toolStripProgressBar1.Maximum;
                 toolStripProgressBar1.Visible = false;
@@ -322,6 +335,10 @@ namespace MySync
             object sender, ProgressChangedEventArgs e)
         {
             int tmpValue = e.ProgressPercentage;
+            if (e.UserState != null)
+            {
+                this.Text = (string)e.UserState;
+            }
 
             if (toolStripProgressBar1.Value + tmpValue < toolStripProgressBar1.Maximum)
             {
@@ -1112,6 +1129,10 @@ namespace MySync
         private bool doSync()
         {
             bool backInfor = false;
+            if (backgroundWorker1.IsBusy)
+            {
+                return backInfor;
+            }
             timeUsed = 0;
             if (currentSourceFolder.ToLower() == currentDestFolder.ToLower())
             {
@@ -2834,7 +2855,7 @@ namespace MySync
                 {
                     index++;
                     Item itm = gridRows.destZipFile.AddItem(sourceStr, 0, upIndex2);
-                    this.Text = sourceStr;
+                    backgroundWorker2.ReportProgress(0, sourceStr);
                     if (itm == null)
                     {
                         MessageBox.Show("Cant pack file:\r\n" + sourceStr);
@@ -2842,12 +2863,7 @@ namespace MySync
                     else
                     {
                         int progress2 = (int)(itm.size / 1000);
-                        if ((toolStripProgressBar1.Value + progress2 > toolStripProgressBar1.Maximum))
-                        {
-                            toolStripProgressBar1.Maximum = toolStripProgressBar1.Value + progress2;
-                        }
-                        toolStripProgressBar1.Value += progress2;
-                        toolStripProgressBar1.Invalidate();
+                        backgroundWorker2.ReportProgress(progress2);
                     }
                 }
             }
@@ -2857,7 +2873,7 @@ namespace MySync
 
             foreach (string filePatch in directory)
             {
-                this.Text = filePatch;
+                backgroundWorker2.ReportProgress(0, filePatch);
                 CopyFolderForZip(filePatch, upIndex2, test);
             }
             level--;
@@ -2899,12 +2915,7 @@ namespace MySync
                     if (needProgressBar)
                     {
                         int progress2 = Convert.ToInt32((fInfo.Length) / 1000);
-                        if ((toolStripProgressBar1.Value + progress2 > toolStripProgressBar1.Maximum))
-                        {
-                            toolStripProgressBar1.Maximum = toolStripProgressBar1.Value + progress2;
-                        }
-                        toolStripProgressBar1.Value += progress2;
-                        toolStripProgressBar1.Invalidate();
+                        backgroundWorker2.ReportProgress(progress2);
                     }
                 }
             }
@@ -2952,12 +2963,7 @@ namespace MySync
                     if (needProgressBar)
                     {
                         int progress2 = Convert.ToInt32(fileSize / 1000);
-                        if ((toolStripProgressBar1.Value + progress2 > toolStripProgressBar1.Maximum))
-                        {
-                            toolStripProgressBar1.Maximum = toolStripProgressBar1.Value + progress2;
-                        }
-                        toolStripProgressBar1.Value += progress2;
-                        toolStripProgressBar1.Invalidate();
+                        backgroundWorker2.ReportProgress(progress2);
                     }
                 }
             }

@@ -93,6 +93,18 @@ namespace MySync.Tests
             Form1 again = start();
             Assert.Single(data(again).Tables["syncs"].Select("syncId = " + syncId + " and syncName = '" + name + "'"));
             Assert.Equal(7, data(again).Tables["subSyncs"].Select("syncId = " + syncId).Length);
+
+            // a copy that fails on the way (a file holds a source folder's name) is reported, and no scene is saved
+            string blocked = Path.Combine(dir, "blocked");
+            Directory.CreateDirectory(blocked);
+            File.WriteAllText(Path.Combine(blocked, "sub"), "");
+            seen.Clear();
+            string failed = "failed " + Guid.NewGuid();
+            newSceneStarts(again, failed, source, 0, blocked, 0, "Yes");
+            while (((BackgroundWorker)field(again, "backgroundWorker1")).IsBusy || ((BackgroundWorker)field(again, "backgroundWorker2")).IsBusy)
+                Application.DoEvents();
+            Assert.Contains(Path.Combine(blocked, "sub"), seen.Last());
+            Assert.Empty(data(again).Tables["syncs"].Select("syncName = '" + failed + "'"));
         }
 
         [Fact]
@@ -105,7 +117,16 @@ namespace MySync.Tests
             int[] passwordDialogs = answerPassword("pa55");
             Form1 form1 = start();
 
-            newScene(form1, "pack " + Guid.NewGuid(), source, 0, exc, 1, null);
+            // the pack works the window from its own thread only
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                newScene(form1, "pack " + Guid.NewGuid(), source, 0, exc, 1, null);
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
+            }
             Assert.Equal(1, passwordDialogs[0]);
             Assert.Equal(7, grid(form1).rows.Count);
             Assert.All(grid(form1).rows, r => Assert.False(r.changed));
@@ -249,6 +270,11 @@ namespace MySync.Tests
         // File > New Scene Point, filled in as a user does; waits until the compare that follows is shown
         private void newScene(Form1 form1, string name, string source, int sourceType, string dest, int destType, string reply)
         {
+            compare(form1, () => newSceneStarts(form1, name, source, sourceType, dest, destType, reply));
+        }
+
+        private void newSceneStarts(Form1 form1, string name, string source, int sourceType, string dest, int destType, string reply)
+        {
             answers[typeof(FolderSelect)] = f =>
             {
                 FolderSelect fs = (FolderSelect)f;
@@ -262,7 +288,7 @@ namespace MySync.Tests
                 fs.buttonOk.PerformClick();
             };
             messageReply = reply;
-            compare(form1, () => call(form1, "newSyncPointToolStripMenuItem_Click", null, null));
+            call(form1, "newSyncPointToolStripMenuItem_Click", null, null);
             answers.Remove(typeof(FolderSelect));
         }
 
