@@ -578,7 +578,7 @@ namespace MySync
         // this is for scanning up and down key.
         protected override bool ProcessKeyPreview(ref Message m)
         {
-            if (m.ToString().ToLower().Contains("wm_keydown"))
+            if (m.ToString().ToLower().Contains("wm_keydown") || m.ToString().ToLower().Contains("wm_char"))
             {
                 return false;
             }
@@ -618,6 +618,7 @@ namespace MySync
 
                 // Get the new value
                 long NewID = Convert.ToInt64(idcommand.ExecuteScalar());
+                idcommand.Dispose();
                 newKey = NewID;
 
                 e.Row[e.Row.Table.PrimaryKey[0].ColumnName] = newKey;
@@ -3824,7 +3825,7 @@ namespace MySync
         //==> For History of last selected
         private void comboBoxSourcePath_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (goThroughPathChanged == false)
+            if (goThroughPathChanged == false || ((ComboBox)sender).SelectedIndex < 0)
             {
                 return;
             }
