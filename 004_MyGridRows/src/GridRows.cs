@@ -1211,9 +1211,9 @@ namespace MyGridRows
                     File.Copy(file, destFile, true);
                     if (needProgressBar)
                     {
-                        // Credited in units of 1000 bytes, the scale the bar uses.
-                        prBar.Value += Convert.ToInt32(afile.Length / 1000);
-                        prBar.Invalidate();
+                        // Credited in units of 1000 bytes, the scale the bar uses, on the window's own thread.
+                        MethodInvoker credit = delegate { prBar.Value += Convert.ToInt32(afile.Length / 1000); prBar.Invalidate(); };
+                        if (this.InvokeRequired) this.Invoke(credit); else credit();
                     }
 
                 }

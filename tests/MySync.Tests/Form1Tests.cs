@@ -60,18 +60,28 @@ namespace MySync.Tests
         {
             string source = makeTree("source");
             string dest = Path.Combine(dir, "dest");
+            File.WriteAllBytes(Path.Combine(source, "other", "big.bin"), new byte[5000]);
             Form1 form1 = start();
 
-            newScene(form1, "folders " + Guid.NewGuid(), source, 0, dest, 0, "Yes");
+            // the copy works the window from its own thread only
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                newScene(form1, "folders " + Guid.NewGuid(), source, 0, dest, 0, "Yes");
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
+            }
 
             Assert.Contains("Destination is not existed. Will you want to create.", seen);
             Assert.Equal(tree(source), tree(dest));
             List<MyRow> rows = grid(form1).rows;
-            Assert.Equal(7, rows.Count);
+            Assert.Equal(8, rows.Count);
             Assert.All(rows, r => Assert.False(r.changed));
             long syncId = (long)field(form1, "currentSyncId");
             Assert.True(syncId > 0);
-            Assert.Equal(7, data(form1).Tables["subSyncs"].Select("syncId = " + syncId).Length);
+            Assert.Equal(8, data(form1).Tables["subSyncs"].Select("syncId = " + syncId).Length);
 
             // a used name is answered with Form1's message and the dialog comes back
             seen.Clear();
@@ -92,7 +102,7 @@ namespace MySync.Tests
             // the scene is kept: after a restart it is there with its snapshot
             Form1 again = start();
             Assert.Single(data(again).Tables["syncs"].Select("syncId = " + syncId + " and syncName = '" + name + "'"));
-            Assert.Equal(7, data(again).Tables["subSyncs"].Select("syncId = " + syncId).Length);
+            Assert.Equal(8, data(again).Tables["subSyncs"].Select("syncId = " + syncId).Length);
 
             // a copy that fails on the way (a file holds a source folder's name) is reported, and no scene is saved
             string blocked = Path.Combine(dir, "blocked");
