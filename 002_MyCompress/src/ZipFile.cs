@@ -802,6 +802,18 @@ namespace MyCompress
         }
 
         
+        // an archive's index holds a MyFolder, its list of Items and nothing else: no other type is read from it
+        class IndexBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                foreach (Type t in new[] { typeof(MyFolder), typeof(List<Item>), typeof(Item), typeof(Item[]) })
+                    if (t.FullName == typeName)
+                        return t;
+                throw new SerializationException("An archive index can't hold " + typeName + ".");
+            }
+        }
+
         int RetrieveInfo()
         {
             R = new BinaryReader(baseStream);
@@ -904,6 +916,7 @@ namespace MyCompress
                     de.Read(buffer, 0, buffer.Length);
                     MemoryStream ms = new MemoryStream(buffer);
                     IFormatter bf1 = new BinaryFormatter();
+                    bf1.Binder = new IndexBinder();
                     myFolder = (MyFolder)bf1.Deserialize(ms);
                 }
                 catch (Exception ex)
@@ -921,6 +934,7 @@ namespace MyCompress
                         de.Read(buffer, 0, buffer.Length);
                         MemoryStream ms = new MemoryStream(buffer);
                         IFormatter bf1 = new BinaryFormatter();
+                        bf1.Binder = new IndexBinder();
                         myFolder = (MyFolder)bf1.Deserialize(ms);
 
                     }
