@@ -462,7 +462,9 @@ namespace MyCompress
                 {
                     de = new GZipStream(bf, CompressionMode.Decompress);
                     buffer = new byte[itm.size];
-                    de.Read(buffer, 0, buffer.Length);
+                    int read = 0, n;
+                    while ((n = de.Read(buffer, read, buffer.Length - read)) > 0)
+                        read += n;
                 }
                 catch(Exception ex)
                 {
@@ -504,6 +506,7 @@ namespace MyCompress
                         MessageBox.Show("File " + toFileName + " can't save back so move it to somewhere manually then try again.");
                     else
                         MessageBox.Show("File " + toFileName + " can't save back so move it to somewhere manually then try again.");
+                    break;
                 }
 
                 FileInfo fi = new FileInfo(toFileName);
@@ -559,7 +562,7 @@ namespace MyCompress
                     firstWillDeldItmIndex = itm.index;
                     writePos = tmpLocation;
                 }
-                if (firstWillDeldItmIndex > -1 && !itm.willDelete)
+                if (firstWillDeldItmIndex > -1 && !itm.willDelete && itm.isActive)
                 {
                     baseStream.Seek(tmpLocation, SeekOrigin.Begin);
                     byte[] buffer = new byte[infoSize + itm.compressedSize];
@@ -568,7 +571,8 @@ namespace MyCompress
                     ms.Write(buffer, 0, buffer.Length);
                 }
 
-                tmpLocation += infoSize + itm.compressedSize;
+                if (itm.isActive)
+                    tmpLocation += infoSize + itm.compressedSize;
             }
 
             if (firstWillDeldItmIndex > -1)
@@ -594,7 +598,7 @@ namespace MyCompress
                 totalSize -= itm.size;
                 if (itm.type == 0)
                 {
-                    totalCompressSize -= 12 + itm.compressedSize;
+                    totalCompressSize -= infoSize + itm.compressedSize;
                 }
             }
 
@@ -622,7 +626,7 @@ namespace MyCompress
                         firstWillDeldItmIndex=itm.index;
                         writePos = tmpLocation;
                     }
-                    if (firstWillDeldItmIndex > -1 && !itm.willDelete )
+                    if (firstWillDeldItmIndex > -1 && !itm.willDelete && itm.isActive)
                     {
                         baseStream.Seek(tmpLocation, SeekOrigin.Begin);
                         byte[] buffer = new byte[infoSize + itm.compressedSize];
@@ -631,7 +635,8 @@ namespace MyCompress
                         cList.Add(buffer);
                     }
 
-                    tmpLocation +=infoSize + itm.compressedSize;
+                    if (itm.isActive)
+                        tmpLocation +=infoSize + itm.compressedSize;
                 }
 
                 if(firstWillDeldItmIndex>-1)
@@ -672,7 +677,7 @@ namespace MyCompress
             long writePos = 0;
             foreach (Item itm in myFolder.myList)
             {
-                if (itm.type != 1)
+                if (itm.isActive)
                 {
                     if (itm.willDelete && firstWillDeldItmIndex == -1)
                     {
@@ -682,13 +687,13 @@ namespace MyCompress
                     if (firstWillDeldItmIndex > -1 && !itm.willDelete)
                     {
                         baseStream.Seek(tmpLocation, SeekOrigin.Begin);
-                        byte[] buffer = new byte[12 + itm.compressedSize];
+                        byte[] buffer = new byte[infoSize + itm.compressedSize];
                         baseStream.Read(buffer, 0, buffer.Length);
 
                         ms.Write(buffer, 0, buffer.Length);
                     }
 
-                    tmpLocation += 12 + itm.compressedSize;
+                    tmpLocation += infoSize + itm.compressedSize;
                 }
             }
 
@@ -964,6 +969,21 @@ namespace MyCompress
 
         public void changePassword(String pswd)
         {
+            // each active item's header after the old encrypted password, and its data, to be written back after the new one
+            Queue<byte[]> rest = new Queue<byte[]>();
+            long readLocation = 16;
+            foreach (Item tmpItem in myFolder.myList)
+            {
+                if (tmpItem.isActive != false)
+                {
+                    baseStream.Seek(readLocation + EncryptedString.Length, SeekOrigin.Begin);
+                    byte[] buffer = new byte[infoSize - EncryptedString.Length + tmpItem.compressedSize];
+                    baseStream.Read(buffer, 0, buffer.Length);
+                    rest.Enqueue(buffer);
+                    readLocation += infoSize + tmpItem.compressedSize;
+                }
+            }
+
             if (pswd == "")
                 password = "DEFAULT_PASSWORD_PLACEHOLDER";
             else
@@ -991,6 +1011,7 @@ namespace MyCompress
                 {
                     baseStream.Seek(tmpLocation, SeekOrigin.Begin);
                     w.Write(EncryptedString);
+                    w.Write(rest.Dequeue());
                     tmpLocation += infoSize + tmpItem.compressedSize;
                 }
             }
@@ -1197,6 +1218,11 @@ namespace MyCompress
             long TotalPosition=0;
             long lastItemPos = TotalPosition;
             Item itm4fixCompresseSize = null;
+            // the index block starts where Save puts it: 16 + the head's first value - passwordLenth
+            byte[] buffer0 = new byte[8];
+            baseStream.Seek(0, SeekOrigin.Begin);
+            baseStream.Read(buffer0, 0, 8);
+            long indexPosition = 16 + BitConverter.ToInt64(buffer0, 0) - passwordLenth;
             while (true)
             {
                 baseStream.Seek(TotalPosition, SeekOrigin.Begin);
@@ -1212,7 +1238,7 @@ namespace MyCompress
                     byte[] buffer1 = new byte[8];
                     baseStream.Read(buffer1, 0, 8);
                     Int64 passwordLenth1 = BitConverter.ToInt64(buffer1, 0);
-                    if (passwordLenth1 == passwordLenth)
+                    if (TotalPosition == indexPosition)
                     {
                             Save();
                             return;
@@ -1245,6 +1271,7 @@ namespace MyCompress
                     tmpItm.size = passwordLenth1;
                     tmpItm.isCompressed = isCompressed;
                     tmpItm.modifyTime = t;
+                    tmpItm.isActive = true;
 
                     myFolder.myList.Add(tmpItm);
                     itm4fixCompresseSize = tmpItm;

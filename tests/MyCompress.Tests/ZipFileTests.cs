@@ -55,6 +55,96 @@ namespace MyCompress.Tests
             Assert.Equal(new[] { "password+confirm", "Please input same password.", "password+confirm" }, seen);
         }
 
+        [Fact]
+        public void DeletingItemsAfterAnEmptyOneKeepsTheOthers()
+        {
+            string added = Path.Combine(dir, "d.txt");
+            File.WriteAllText(added, "delta");
+            foreach (Action<ZipFile> postProcess in new Action<ZipFile>[] { z => z.PostProcessDeletingForSync(),
+                z => { z.PostProcessDeleting(); z.wait4T1Finish(); }, z => z.PostProcessDeleting_keep() })
+            {
+                string exc = PackTree(out string source);
+                ZipFile zip = new ZipFile(exc);
+                Item root = zip.myFolder.myList[0];
+                // a file only on the other side gets an empty item, which a copy refills; then a.txt is deleted
+                zip.RefillItem(added, 0, zip.AddEmptyItem(0, root.index));
+                zip.WillDeleteItem(zip.getItemInSubs(root, "a.txt", false));
+                postProcess(zip);
+                File.Delete(Path.Combine(source, "a.txt"));
+                File.Copy(added, Path.Combine(source, "d.txt"));
+                Assert.Equal(Tree(source), Extracted(exc));
+            }
+        }
+
+        [Fact]
+        public void ChangedPasswordOfAnotherLengthKeepsTheItems()
+        {
+            string exc = PackTree(out string source);
+            new ZipFile(exc).changePassword("a longer password");
+            Assert.Equal(Tree(source), Extracted(exc));
+        }
+
+        [Fact]
+        public void RecoveryKeepsTheItemsAndStopsAtTheIndex()
+        {
+            string exc = PackTree(out string source);
+            ZipFile zip = new ZipFile(exc);
+            string[] names = zip.myFolder.myList.Select(i => Path.GetFileName(i.itemName)).ToArray();
+            zip.progressBar = new ToolStripProgressBar();
+            zip.problemSolver();
+            Assert.Equal(names, new ZipFile(exc).myFolder.myList.Select(i => i.itemName));
+            Assert.Equal(Tree(source), Extracted(exc));
+        }
+
+        [Fact]
+        public void ExtractingIntoAMissingFolderSaysSo()
+        {
+            ZipFile zip = new ZipFile(PackTree(out _));
+            string missing = Path.Combine(dir, "missing");
+            using (Answer(("", "")))
+                zip.ExtractItem(zip.getItemInSubs(zip.myFolder.myList[0], "a.txt", false), missing);
+            Assert.Equal(new[] { "File " + Path.Combine(missing, "a.txt") + " can't save back so move it to somewhere manually then try again." }, seen);
+        }
+
+        // source/a.txt, b.txt (compressed), sub/c.txt, packed with a password of its own
+        private string PackTree(out string source)
+        {
+            source = Path.Combine(dir, Guid.NewGuid().ToString("N"), "source");
+            Directory.CreateDirectory(Path.Combine(source, "sub"));
+            File.WriteAllText(Path.Combine(source, "a.txt"), "alpha");
+            File.WriteAllText(Path.Combine(source, "b.txt"), string.Join(",", Enumerable.Range(0, 2000)));
+            File.WriteAllText(Path.Combine(source, "sub", "c.txt"), "charlie");
+            string exc = source + ".exc";
+            using (Answer(("pa55", "pa55")))
+            {
+                ZipFile zip = new ZipFile(source, exc);
+                Pack(zip, source, -1);
+                zip.Save();
+            }
+            seen.Clear();
+            return exc;
+        }
+
+        // opens the archive again (the session's password) and extracts it into a new folder: no message shown
+        private string[] Extracted(string exc)
+        {
+            string back = Path.Combine(dir, Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(back);
+            using (Answer(("", "")))
+            {
+                ZipFile zip = new ZipFile(exc);
+                zip.ExtractFolder(zip.myFolder.myList[0], back);
+            }
+            Assert.Empty(seen);
+            return Tree(back);
+        }
+
+        private static string[] Tree(string folder)
+        {
+            return Directory.GetFiles(folder, "*", SearchOption.AllDirectories).OrderBy(f => f)
+                .Select(f => f.Substring(folder.Length) + "=" + File.ReadAllText(f)).ToArray();
+        }
+
         private string PackEmptyFolder(string password, string name)
         {
             string folder = Path.Combine(dir, name + ".folder");
