@@ -410,8 +410,9 @@ namespace MyCompress
                         ExtractItem(subItm, itmFolder);
                         if (progressBar != null)
                         {
-                            progressBar.Value += (int)(subItm.compressedSize / 1000);
-                            progressBar.Invalidate();
+                            // on the bar's own thread
+                            MethodInvoker credit = delegate { progressBar.Value += (int)(subItm.compressedSize / 1000); progressBar.Invalidate(); };
+                            if (progressBar.GetCurrentParent().InvokeRequired) progressBar.GetCurrentParent().Invoke(credit); else credit();
                         }
                     }
                     else

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using MyCompress;
 using Xunit;
@@ -97,13 +98,38 @@ namespace MyCompress.Tests
         }
 
         [Fact]
-        public void ExtractingIntoAMissingFolderSaysSo()
+        public void ExtractingIntoAMissingFolderSaysSoAndOnAWorkerMovesTheBarOnItsOwnThread()
         {
-            ZipFile zip = new ZipFile(PackTree(out _));
+            ZipFile zip = new ZipFile(PackTree(out string source));
             string missing = Path.Combine(dir, "missing");
             using (Answer(("", "")))
                 zip.ExtractItem(zip.getItemInSubs(zip.myFolder.myList[0], "a.txt", false), missing);
             Assert.Equal(new[] { "File " + Path.Combine(missing, "a.txt") + " can't save back so move it to somewhere manually then try again." }, seen);
+
+            // as Form1 unpacks an archive for an FTP side: on its worker, with the window's status bar
+            string back = Path.Combine(dir, "back");
+            Directory.CreateDirectory(back);
+            using (Form form = new Form())
+            {
+                StatusStrip strip = new StatusStrip();
+                zip.progressBar = new ToolStripProgressBar { Maximum = 1000 };
+                strip.Items.Add(zip.progressBar);
+                form.Controls.Add(strip);
+                form.Show();
+                Control.CheckForIllegalCrossThreadCalls = true;
+                try
+                {
+                    Task extract = Task.Run(() => zip.ExtractFolder(zip.myFolder.myList[0], back));
+                    while (!extract.IsCompleted)
+                        Application.DoEvents();
+                    extract.Wait();
+                }
+                finally
+                {
+                    Control.CheckForIllegalCrossThreadCalls = false;
+                }
+            }
+            Assert.Equal(Tree(source), Tree(back));
         }
 
         // source/a.txt, b.txt (compressed), sub/c.txt, packed with a password of its own
