@@ -870,7 +870,8 @@ namespace MyGridRows
                         if (afile.IsReadOnly)
                             afile.IsReadOnly = false;
 
-                        deleteFile(dstName);
+                        if (!deleteFile(dstName))
+                            return copyed;
                     }
                     else if (dstMedia == 1)
                     {
@@ -2140,7 +2141,8 @@ namespace MyGridRows
                 }
                 else if (this.syncMode / 10 == 0)
                 {
-                    deleteFile(row.pathSource);
+                    if (!deleteFile(row.pathSource))
+                        return;
                 }
                 else
                       FtpAction.Delete(row.pathSource, this.ftpSourceUserName, this.ftpSourcePassword, false);
@@ -2309,7 +2311,8 @@ namespace MyGridRows
                 }
                 else if (this.syncMode % 10 == 0)
                 {
-                    deleteFile(row.pathDest);
+                    if (!deleteFile(row.pathDest))
+                        return;
                 }
                 else
                     FtpAction.Delete(row.pathDest, this.ftpDestUserName, this.ftpDestPassword, false);
