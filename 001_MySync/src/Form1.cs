@@ -3015,12 +3015,7 @@ namespace MySync
                     if (needProgressBar)
                     {
                         int progress3 = Convert.ToInt32((fInfo.Length) / 1000);
-                        if ((toolStripProgressBar1.Value + progress3 > toolStripProgressBar1.Maximum))
-                        {
-                            toolStripProgressBar1.Maximum = toolStripProgressBar1.Value + progress3;
-                        }
-                        toolStripProgressBar1.Value += progress3;
-                        toolStripProgressBar1.Invalidate();
+                        backgroundWorker2.ReportProgress(progress3);
                     }
                 }
             }
@@ -3067,12 +3062,7 @@ namespace MySync
                     if (needProgressBar)
                     {
                         int progress3 = Convert.ToInt32(fileSize / 1000);
-                        if ((toolStripProgressBar1.Value + progress3 > toolStripProgressBar1.Maximum))
-                        {
-                            toolStripProgressBar1.Maximum = toolStripProgressBar1.Value + progress3;
-                        }
-                        toolStripProgressBar1.Value += progress3;
-                        toolStripProgressBar1.Invalidate();
+                        backgroundWorker2.ReportProgress(progress3);
                     }
                 }
             }
