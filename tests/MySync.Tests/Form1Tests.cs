@@ -64,15 +64,7 @@ namespace MySync.Tests
             Form1 form1 = start();
 
             // the copy works the window from its own thread only
-            Control.CheckForIllegalCrossThreadCalls = true;
-            try
-            {
-                newScene(form1, "folders " + Guid.NewGuid(), source, 0, dest, 0, "Yes");
-            }
-            finally
-            {
-                Control.CheckForIllegalCrossThreadCalls = false;
-            }
+            windowThreadOnly(() => newScene(form1, "folders " + Guid.NewGuid(), source, 0, dest, 0, "Yes"));
 
             Assert.Contains("Destination is not existed. Will you want to create.", seen);
             Assert.Equal(tree(source), tree(dest));
@@ -128,15 +120,7 @@ namespace MySync.Tests
             Form1 form1 = start();
 
             // the pack works the window from its own thread only
-            Control.CheckForIllegalCrossThreadCalls = true;
-            try
-            {
-                newScene(form1, "pack " + Guid.NewGuid(), source, 0, exc, 1, null);
-            }
-            finally
-            {
-                Control.CheckForIllegalCrossThreadCalls = false;
-            }
+            windowThreadOnly(() => newScene(form1, "pack " + Guid.NewGuid(), source, 0, exc, 1, null));
             Assert.Equal(1, passwordDialogs[0]);
             Assert.Equal(7, grid(form1).rows.Count);
             Assert.All(grid(form1).rows, r => Assert.False(r.changed));
@@ -275,6 +259,20 @@ namespace MySync.Tests
                 sp.buttonOk.PerformClick();
             };
             return asked;
+        }
+
+        // a job with .NET's check that the controls are touched from the window's own thread only
+        private static void windowThreadOnly(Action job)
+        {
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                job();
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
+            }
         }
 
         // File > New Scene Point, filled in as a user does; waits until the compare that follows is shown
