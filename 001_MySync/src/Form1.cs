@@ -2741,6 +2741,10 @@ namespace MySync
                                 "Wanning", MessageBoxButtons.YesNo);
                                 if (rslt == DialogResult.No)
                                 {
+                                    toolStripButtonCompare.Enabled = true;
+                                    toolStripButtonWriteToRight.Enabled = true;
+                                    toolStripButtonWriteToLeft.Enabled = true;
+                                    toolStripButtonSync.Enabled = true;
                                     return;
                                 }
                             }
@@ -3535,6 +3539,10 @@ namespace MySync
 
         private void toolStripButtonShowDatabase_Click(object sender, EventArgs e)
         {
+            if (backgroundWorker1.IsBusy)
+            {
+                return;
+            }
             Cursor.Current = Cursors.WaitCursor;
             showDatabase = !showDatabase;
             if (showDatabase)

@@ -28,13 +28,14 @@ namespace MySync.Tests
             Assert.Equal(new[] { "a.txt", "new.txt" }, grid(form1).changedRows
                 .Select(r => string.IsNullOrEmpty(r.sourceRowName) ? r.destRowName : r.sourceRowName).OrderBy(n => n));
 
-            // the database button pressed twice while the compare runs: the compare goes on to its end
+            // the scene picked again and the database button pressed while the compare runs:
+            // the compare goes on to its end
             choose(form1, "");
             ComboBox scenes = (ComboBox)field(form1, "comboBoxSyncs");
             compare(form1, () =>
             {
                 scenes.SelectedIndex = scenes.Items.IndexOf(first);
-                call(form1, "toolStripButtonShowDatabase_Click", null, null);
+                call(form1, "comboBoxSyncs_SelectedIndexChanged", null, null);
                 call(form1, "toolStripButtonShowDatabase_Click", null, null);
             });
             Assert.Equal(8, grid(form1).rows.Count);
