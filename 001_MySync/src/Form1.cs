@@ -214,6 +214,10 @@ namespace MySync
         private void backgroundWorker_RunWorkerCompleted(
             object sender, RunWorkerCompletedEventArgs e)
         {
+            if (sender.Equals(backgroundWorker1))
+            {
+                comboBoxSyncs.Enabled = true;
+            }
             if (e != null && e.Error != null)
             {
                 toolStripProgressBar1.Visible = false;
@@ -1306,6 +1310,7 @@ namespace MySync
                 rightPare4PopulateData = comboBoxDestPath.Text;
             }
 
+            comboBoxSyncs.Enabled = false;
             backgroundWorker1.RunWorkerAsync();
             backInfor = true;
             return backInfor;

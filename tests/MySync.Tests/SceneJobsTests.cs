@@ -28,17 +28,19 @@ namespace MySync.Tests
             Assert.Equal(new[] { "a.txt", "new.txt" }, grid(form1).changedRows
                 .Select(r => string.IsNullOrEmpty(r.sourceRowName) ? r.destRowName : r.sourceRowName).OrderBy(n => n));
 
-            // the scene picked again and the database button pressed while the compare runs:
-            // the compare goes on to its end
+            // while the compare runs the scene list is shut, and the scene picked again and the database
+            // button pressed leave the compare to go on to its end
             choose(form1, "");
             ComboBox scenes = (ComboBox)field(form1, "comboBoxSyncs");
             compare(form1, () =>
             {
                 scenes.SelectedIndex = scenes.Items.IndexOf(first);
+                Assert.False(scenes.Enabled);
                 call(form1, "comboBoxSyncs_SelectedIndexChanged", null, null);
                 call(form1, "toolStripButtonShowDatabase_Click", null, null);
             });
             Assert.Equal(8, grid(form1).rows.Count);
+            Assert.True(scenes.Enabled);
 
             // the destination folder was renamed: the scene asks for it, and the corrected path is kept
             string moved = Path.Combine(dir, "b moved");
