@@ -28,7 +28,7 @@ namespace MyGridRows.Tests
         {
             this.ftp = ftp;
             // Gridrows loads ../images/unChecked.ico, so run from the program's bin folder as Form1 does.
-            Directory.SetCurrentDirectory(Path.Combine(Path.GetDirectoryName(SourceFile()), "../../001_MySync/bin"));
+            Directory.SetCurrentDirectory(Path.Combine(Path.GetDirectoryName(SourceFile()), "../../MySync/bin"));
             ImageList list = new ImageList();
             list.ColorDepth = ColorDepth.Depth32Bit;
             foreach (Color c in colors)

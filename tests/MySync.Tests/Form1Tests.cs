@@ -17,11 +17,11 @@ using Xunit;
 
 namespace MySync.Tests
 {
-    // The program as a user starts it: Form1 from 001_MySync/bin, its database under the home folder
+    // The program as a user starts it: Form1 from MySync/bin, its database under the home folder
     // (test.runsettings points HOME at a folder of the tests' own), every dialog answered as a user would.
     public partial class Form1Tests : IDisposable
     {
-        private static readonly string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../001_MySync/bin"));
+        private static readonly string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../MySync/bin"));
         private readonly string dir = Path.Combine(Path.GetTempPath(), "form1_" + Guid.NewGuid().ToString("N"));
         private readonly List<string> seen = new List<string>();   // the message boxes shown
         private readonly Timer timer = new Timer();
