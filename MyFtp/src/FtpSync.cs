@@ -146,8 +146,8 @@ namespace MyFtp
                     }
                     if (subFold.key == 10)
                     {
-                        string[] aaa =  subFold.subFold[0].Split( new char[]{'-'});                        
-                        DateTime fold = new DateTime();
+                        string[] dateParts =  subFold.subFold[0].Split( new char[]{'-'});                        
+                        DateTime foldModTime = new DateTime();
                         string tNow;
                         while (true)
                         {
@@ -163,11 +163,11 @@ namespace MyFtp
                             {
                                 // This swaps the first two dash-separated parts, so "03-05-21"
                                 // becomes "05 03 21".
-                                tNow = aaa[1] + " " + aaa[0] + " " + aaa[2];
+                                tNow = dateParts[1] + " " + dateParts[0] + " " + dateParts[2];
                             }
                             try
                             {
-                                fold = DateTime.Parse(tNow + " " + subFold.subFold[1]);
+                                foldModTime = DateTime.Parse(tNow + " " + subFold.subFold[1]);
                             }
                             catch (Exception)
                             {
@@ -176,7 +176,7 @@ namespace MyFtp
                                 // throwing.
                                 if (dateTimeShouldChangeCum > 1)
                                 {
-                                    fold = DateTime.Now;
+                                    foldModTime = DateTime.Now;
                                     break;
                                 }
                                 else
@@ -188,7 +188,7 @@ namespace MyFtp
                         }
                        
 
-                        currentFoldersModTime.Add(subFold.name, fold);
+                        currentFoldersModTime.Add(subFold.name, foldModTime);
 
                     }
                     // Odd keys (1 and 11) are files. Each file costs one extra MDTM request, and
