@@ -136,10 +136,9 @@ namespace MyFtp
                     if (subFold.key == 0)
                     {
                         string tNow=(subFold.subFold[5]+" "+subFold.subFold[6]);
-                        string ttNow = subFold.subFold[7];
                         // Unix listings show a time instead of a year for recent entries. For
                         // example, "Mar 5 12:30" becomes "Mar 5 <current year> 12:30".
-                        if(ttNow.IndexOfAny(new char[]{':'}) > -1)
+                        if(subFold.subFold[7].IndexOfAny(new char[]{':'}) > -1)
                         {tNow += " " +System.DateTime.Now.Year.ToString() +" "+subFold.subFold[7];}
                         else {tNow += " " + subFold.subFold[7];}
                         currentFoldersModTime.Add(subFold.name, Convert.ToDateTime(tNow));
