@@ -755,7 +755,7 @@ namespace MyCompress
 
             baseStream.Seek(16+tmpLocation4Index-passwordLenth, SeekOrigin.Begin);
             w.Write(EncryptedString);
-            w.Write((Int64)(buffer.Length+passwordLenth));
+            w.Write(buffer.Length+passwordLenth);
 
 
 
@@ -774,7 +774,7 @@ namespace MyCompress
             baseStream.SetLength(baseStream.Position);
             baseStream.Seek(0, SeekOrigin.Begin);
             w.Write(tmpLocation4Index);
-            w.Write((Int64)(buffer.Length + passwordLenth));
+            w.Write(buffer.Length + passwordLenth);
 
             baseStream.Flush();
         }
