@@ -440,8 +440,7 @@ namespace MyCompress
             baseStream.Seek(tmpLocation, SeekOrigin.Begin);
             byte[] buffer=new byte[EncryptedString.Length];
             baseStream.Read(buffer,0, buffer.Length);
-            byte[] passbyte = EncryptedString;
-            Boolean sameMd5=bytesCompare(buffer, passbyte);
+            Boolean sameMd5=bytesCompare(buffer, EncryptedString);
             if(!sameMd5)
             {
                 MessageBox.Show("Your password has problems.");
@@ -892,8 +891,7 @@ namespace MyCompress
                 baseStream.Seek(-indexLocation2 - EncryptedString.Length - 8, SeekOrigin.End);
                 byte[] buffer = new byte[EncryptedString.Length];
                 baseStream.Read(buffer, 0, buffer.Length);
-                byte[] passbyte = EncryptedString;
-                if (bytesCompare(buffer, passbyte))
+                if (bytesCompare(buffer, EncryptedString))
                     break;
                 if (ipTryTimes > 0)
                     MessageBox.Show("Your password has problems.");
