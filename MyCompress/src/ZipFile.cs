@@ -1236,7 +1236,7 @@ namespace MyCompress
 
                     byte[] buffer1 = new byte[8];
                     baseStream.Read(buffer1, 0, 8);
-                    Int64 passwordLenth1 = BitConverter.ToInt64(buffer1, 0);
+                    Int64 itemSize = BitConverter.ToInt64(buffer1, 0);
                     if (TotalPosition == indexPosition)
                     {
                             Save();
@@ -1267,7 +1267,7 @@ namespace MyCompress
                     tmpItm.type = type;
                     tmpItm.index = itmIndex;
                     tmpItm.upIndex = upIndex;
-                    tmpItm.size = passwordLenth1;
+                    tmpItm.size = itemSize;
                     tmpItm.isCompressed = isCompressed;
                     tmpItm.modifyTime = t;
                     tmpItm.isActive = true;
