@@ -18,7 +18,7 @@ namespace MyGridRows
 
 
         /// <summary>
-        /// ignoreSelect must be 0 to 3. Any other value leaves lines[i] null, and line 66 then
+        /// ignoreSelect must be 0 to 3. Any other value leaves lines[i] null, and the length check below then
         /// throws. If the read fails, lines stays null and every later member that uses it throws.
         /// </summary>
         public VirtualFile(string path, int ignoreSelect)
@@ -256,7 +256,7 @@ namespace MyGridRows
             // 初始化矩阵d
             int[,] d = new int[n + 2, m + 2];      //矩阵d是用于保存字串1、2的相似度的,比如d[i, j]用于保存str1的1 ---  i 与 str2的 1 --- j 的相似度
             int MaxValue = n + m;
-            // Row 0 and column 0 hold MaxValue as sentinels, so the transposition term at 278 can
+            // Row 0 and column 0 hold MaxValue as sentinels, so the transposition term below can
             // never win when k or l is still 0.
             d[0, 0] = MaxValue;
             for (int i = 0; i <= n; i++)
@@ -274,8 +274,8 @@ namespace MyGridRows
 
             char Sourchar;
             int DB, i1, j1, k, l;  //DB用于保存每列的没有查到的字母个数, i1, j1是循环的标志
-            // Every character of both strings must be a key before the main loop, or the lookup at
-            // 267 throws KeyNotFoundException.
+            // Every character of both strings must be a key before the main loop, or the lookup of
+            // da in it throws KeyNotFoundException.
             string target20 = source + target;
             for (int i = 0; i < target20.Length; i++)
             {
