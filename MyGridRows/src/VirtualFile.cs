@@ -276,10 +276,10 @@ namespace MyGridRows
             int DB, i1, j1, k, l;  //DB用于保存每列的没有查到的字母个数, i1, j1是循环的标志
             // Every character of both strings must be a key before the main loop, or the lookup of
             // da in it throws KeyNotFoundException.
-            string target20 = source + target;
-            for (int i = 0; i < target20.Length; i++)
+            string bothStrings = source + target;
+            for (int i = 0; i < bothStrings.Length; i++)
             {
-                Sourchar = target20[i];
+                Sourchar = bothStrings[i];
 
                 if (!da.ContainsKey(Sourchar))
                 {
@@ -316,32 +316,32 @@ namespace MyGridRows
 
         public bool getSimilarity2(string source, string target)
         {
-            string A11;
-            string B11;
-            float source1 = source.Length;
-            float target1 = target.Length;
+            string longer;
+            string shorter;
+            float sourceLength = source.Length;
+            float targetLength = target.Length;
 
             // Strings whose lengths differ too much are rejected before the Contains test. For
             // example, lengths 10 and 30 give 20/40 = 0.5, which is not above 0.5 and so passes.
             // Two empty strings give 0/0 = NaN, the comparison is false, and Contains("") then
             // returns true.
-            if ((Math.Abs(source1 - target1) / (source1 + target1) > 0.5))
+            if ((Math.Abs(sourceLength - targetLength) / (sourceLength + targetLength) > 0.5))
             {
                 return false;
             }
 
-            if (source1 - target1 >= 0)
+            if (sourceLength - targetLength >= 0)
             {
-                A11 = source;
-                B11 = target;
+                longer = source;
+                shorter = target;
             }
             else
             {
-                A11 = target;
-                B11 = source;
+                longer = target;
+                shorter = source;
             }
 
-            if (A11.Contains(B11))
+            if (longer.Contains(shorter))
             {
                 return true;
             }
