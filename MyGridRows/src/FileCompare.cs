@@ -1546,7 +1546,7 @@ namespace MyGridRows
                 {
                     sBrush4Line.Color = Color.Salmon;
                 }
-                e.Graphics.FillRectangle(sBrush4Line, 2, (float)(heads[i] * everyLineHeight), (int)(panelNarrow.Width - 4), Math.Max((float)((tails[i] - heads[i]) * everyLineHeight), 1));
+                e.Graphics.FillRectangle(sBrush4Line, 2, (float)(heads[i] * everyLineHeight), panelNarrow.Width - 4, Math.Max((float)((tails[i] - heads[i]) * everyLineHeight), 1));
             }
             e.Graphics.FillRectangle(brush4Window, 0, (int)shadow, panelNarrow.Width, Math.Max((int)shadow2, 2));
         }
