@@ -853,11 +853,11 @@ namespace MyGridRows
         /// </summary>
         private bool ifJumpTooLong(int linemark1, int linemark2, ref int loc1, ref int loc2, VirtualFile vfile1, VirtualFile vfile2, int diff, bool noline2, bool noline3)
         {
-            int typ = diff;
+            int searchLength = diff;
             int linemarkFile1 = -1, linemarkFile2 = -1;
             bool changed = false;
-            typ = Math.Min(typ, 2000);
-            for (int ind = 1; ind < typ; ind++)
+            searchLength = Math.Min(searchLength, 2000);
+            for (int ind = 1; ind < searchLength; ind++)
             {
                 if (vfile2.getLine(linemark2 + ind) == null)
                 {
@@ -867,7 +867,7 @@ namespace MyGridRows
                 // linemarkFile1 is always linemark1 + 1, so when changed is set, the block below
                 // pairs exactly one line from each file.
                 linemarkFile1 = linemark1 + 1;
-                linemarkFile2 = vfile1.lookNextSameLine(linemarkFile1, typ - ind, vfile2.getLine(linemark2 + ind));
+                linemarkFile2 = vfile1.lookNextSameLine(linemarkFile1, searchLength - ind, vfile2.getLine(linemark2 + ind));
 
                 if (linemarkFile2 > -1)
                 {
