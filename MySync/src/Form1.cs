@@ -586,8 +586,7 @@ namespace MySync
             {
                 return false;
             }
-            IntPtr a = m.WParam;
-            switch (a.ToInt32())
+            switch (m.WParam.ToInt32())
             {
                 case (int)Keys.Left:
                     System.Console.Write("you pressed the left arrow!\n");
@@ -610,7 +609,6 @@ namespace MySync
 
         private void Adapter_RowUpdated(object sender, SqlCeRowUpdatedEventArgs e)
         {
-            SqlCeDataAdapter dataAdapter = (SqlCeDataAdapter)sender;
             if (e.StatementType == StatementType.Insert)
             {
                 long newKey = 0;
@@ -621,9 +619,8 @@ namespace MySync
                 idcommand.CommandType = CommandType.Text;
 
                 // Get the new value
-                long NewID = Convert.ToInt64(idcommand.ExecuteScalar());
+                newKey = Convert.ToInt64(idcommand.ExecuteScalar());
                 idcommand.Dispose();
-                newKey = NewID;
 
                 e.Row[e.Row.Table.PrimaryKey[0].ColumnName] = newKey;
             }
