@@ -1383,7 +1383,7 @@ namespace MySync
                 FtpSync ftpSource = new FtpSync((string)upSourcePath, ftpSourceUserName, ftpSourcePassword, false, myKey);
                 if (ftpSource.backMessage != "Passed")
                 {
-                    MessageBox.Show("There is error when open " + (string)upSourcePath + ". The original message is like this\r\n"
+                    MessageBox.Show("There is error when open " + upSourcePath + ". The original message is like this\r\n"
                         + ftpSource.backMessage);
                 }
                 ftpSourceArray.Push(ftpSource);
@@ -1400,7 +1400,7 @@ namespace MySync
                 FtpSync ftpDest = new FtpSync((string)upDestPath, ftpDestUserName, ftpDestPassword, false, myKey);
                 if (ftpDest.backMessage != "Passed")
                 {
-                    MessageBox.Show("There is error when open " + (string)upDestPath + ". The original message is like this\r\n"
+                    MessageBox.Show("There is error when open " + upDestPath + ". The original message is like this\r\n"
                         + ftpDest.backMessage);
                 }
                 ftpDestArray.Push(ftpDest);
