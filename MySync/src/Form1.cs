@@ -1679,8 +1679,8 @@ namespace MySync
             for (int i = 0; i < folders11.Count; i++)
             {
                 MyRow row = new MyRow();
-                long ok1 = 0;
-                long ok2 = 0;
+                long sourceProgress = 0;
+                long destProgress = 0;
                 string pathSource = "";
                 if (sourceModel == 0)
                 {
@@ -1746,13 +1746,13 @@ namespace MySync
                     if (sourceModel == 0)
                     {
                         row.sourceSize = new FileInfo(pathSource).Length;
-                        ok1 = row.sourceSize;
+                        sourceProgress = row.sourceSize;
                         row.sourceModTime = Directory.GetLastWriteTime(pathSource);
                     }
                     else if (sourceModel == 1)
                     {
                         row.sourceSize = ((Item)folders11[i]).size;
-                        ok1 = ((Item)folders11[i]).compressedSize; ;
+                        sourceProgress = ((Item)folders11[i]).compressedSize; ;
                         row.sourceModTime = ((Item)(folders11[i])).modifyTime;
                     }
                     else
@@ -1782,7 +1782,7 @@ namespace MySync
                                 }
                             }
                         }
-                        ok1 = row.sourceSize;
+                        sourceProgress = row.sourceSize;
                     }
 
 
@@ -1812,13 +1812,13 @@ namespace MySync
                     if (destModel == 0)
                     {
                         row.destSize = new FileInfo(pathDest).Length;
-                        ok2 = row.destSize;
+                        destProgress = row.destSize;
                         row.destModTime = Directory.GetLastWriteTime(pathDest);
                     }
                     else if (destModel == 1)
                     {
                         row.destSize = ((Item)(folders22[i])).size;
-                        ok2 = ((Item)(folders22[i])).compressedSize; ;
+                        destProgress = ((Item)(folders22[i])).compressedSize; ;
                         row.destModTime = ((Item)(folders22[i])).modifyTime;
                     }
                     else
@@ -1848,7 +1848,7 @@ namespace MySync
                                 }
                             }
                         }
-                        ok2 = row.destSize;
+                        destProgress = row.destSize;
                     }
 
                     if (folders44[i] == null && gridRows.hasDataBase)
@@ -1876,11 +1876,11 @@ namespace MySync
                 int diff;
                 if (progressValueFrom == 0)
                 {
-                    diff = Convert.ToInt32(ok1 / 1000);
+                    diff = Convert.ToInt32(sourceProgress / 1000);
                 }
                 else
                 {
-                    diff = Convert.ToInt32(ok2 / 1000);
+                    diff = Convert.ToInt32(destProgress / 1000);
                 }
                 backgroundWorker1.ReportProgress(diff);
 
