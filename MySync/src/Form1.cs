@@ -932,8 +932,8 @@ namespace MySync
                     }
 
 
-                    DialogResult m2 = frmSelectAnotherFolder.ShowDialog();
-                    if (m2 == DialogResult.OK)
+                    DialogResult rslt = frmSelectAnotherFolder.ShowDialog();
+                    if (rslt == DialogResult.OK)
                     {
                         goThroughPathChanged = false;
                         comboBoxSourcePath.Text = frmSelectAnotherFolder.textBox1.Text;
@@ -1027,8 +1027,8 @@ namespace MySync
                         frmSelectAnotherFolder.comboBoxMode.SelectedIndex = 2;
                     }
 
-                    DialogResult m2 = frmSelectAnotherFolder.ShowDialog();
-                    if (m2 == DialogResult.OK)
+                    DialogResult rslt = frmSelectAnotherFolder.ShowDialog();
+                    if (rslt == DialogResult.OK)
                     {
                         goThroughPathChanged = false;
                         comboBoxDestPath.Text = frmSelectAnotherFolder.textBox1.Text;
@@ -2322,10 +2322,10 @@ namespace MySync
                     }
                     else
                     {
-                        int aa = srcDbFolders.IndexOf(markFixItem);
-                        if (aa > -1)
+                        int srcDbIndex = srcDbFolders.IndexOf(markFixItem);
+                        if (srcDbIndex > -1)
                         {
-                            folders33.Add(linqRows[aa]);
+                            folders33.Add(linqRows[srcDbIndex]);
                         }
                         else
                         {
@@ -2338,10 +2338,10 @@ namespace MySync
                     }
                     else
                     {
-                        int bb = dstDbFolders.IndexOf(markFixItem);
-                        if (bb > -1)
+                        int dstDbIndex = dstDbFolders.IndexOf(markFixItem);
+                        if (dstDbIndex > -1)
                         {
-                            folders44.Add(linqRows[bb]);
+                            folders44.Add(linqRows[dstDbIndex]);
                         }
                         else
                         {
@@ -2735,9 +2735,9 @@ namespace MySync
                                     " gb is too large.\r\nRecommend you take smaller folders.");
                             }
                             level = 0;
-                            int a = Directory.GetDirectories(currentDestFolder).Length;
-                            int b = Directory.GetFiles(currentDestFolder).Length;
-                            if (a + b > 0)
+                            int dirCount = Directory.GetDirectories(currentDestFolder).Length;
+                            int fileCount = Directory.GetFiles(currentDestFolder).Length;
+                            if (dirCount + fileCount > 0)
                             {
                                 DialogResult rslt = MessageBox.Show("Destination folder is not empty. Do you want to continue?",
                                 "Wanning", MessageBoxButtons.YesNo);
@@ -3275,8 +3275,8 @@ namespace MySync
                         adpFtpInfo.Update(ftpInfo20);
                     }
 
-                    DataRow[] rows23 = myData.subSyncs.Select("syncId=" + currentSyncId.ToString());
-                    foreach (DataRow row in rows23)
+                    DataRow[] subRows = myData.subSyncs.Select("syncId=" + currentSyncId.ToString());
+                    foreach (DataRow row in subRows)
                     {
                         row.Delete();
                     }
@@ -3816,8 +3816,8 @@ namespace MySync
                     Append(myGridRowsVersion + ",").
                     Append(myCompressVersion + ",").
                     Append(myFtpVersion);
-                System.Diagnostics.ProcessStartInfo ps98 = new System.Diagnostics.ProcessStartInfo("Upgrade.exe", sb1.ToString());
-                System.Diagnostics.Process.Start(ps98);
+                System.Diagnostics.ProcessStartInfo ps = new System.Diagnostics.ProcessStartInfo("Upgrade.exe", sb1.ToString());
+                System.Diagnostics.Process.Start(ps);
                 Environment.Exit(0);
             }
         }
