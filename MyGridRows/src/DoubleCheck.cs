@@ -16,10 +16,10 @@ namespace MyGridRows
             InitializeComponent();
 
             // Sync works on every live row that differs; the others on the checked live rows.
-            ParallelQuery<MyRow> s22 = mode == 9
+            ParallelQuery<MyRow> affectedRows = mode == 9
                 ? from srow in grid.rows.AsParallel() where srow.isLive == true && srow.changed != false select srow
                 : from srow in grid.rows.AsParallel() where srow.isLive == true && srow.hasChecked == 1 select srow;
-            int count = s22.Count();
+            int count = affectedRows.Count();
 
             if (isDelete)
                 labelMessage.Text = "Delete " + count + " checked item(s) on the " + (mode == 0 ? "source (left)" : "destination (right)") + " side?";

@@ -193,8 +193,8 @@ namespace MyGridRows
 
             // AsOrdered keeps the PLINQ results in rows order; without it the tree would come out
             // in arbitrary order. The foreach itself runs on the UI thread.
-            ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.level == 1 && srow.isLive == true select srow;
-            foreach (MyRow srow in s22)
+            ParallelQuery<MyRow> topRows = from srow in rows.AsParallel().AsOrdered() where srow.level == 1 && srow.isLive == true select srow;
+            foreach (MyRow srow in topRows)
             {
                 srow.showingIndex = this.showedRows.Count;
                 this.showedRows.Add(srow);
@@ -215,8 +215,8 @@ namespace MyGridRows
         /// </summary>
         private int fillNodes(MyRow upRow, int inserLoc)
         {
-            ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == upRow.index && srow.isLive == true select srow;
-            foreach (MyRow rowd in s22)
+            ParallelQuery<MyRow> children = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == upRow.index && srow.isLive == true select srow;
+            foreach (MyRow rowd in children)
             {
                 // showingIndex only marks the row as visible here (any value above -1); it is not
                 // the row's final position.
@@ -358,8 +358,8 @@ namespace MyGridRows
         {
             if (row.isFolder)
             {
-                IEnumerable<MyRow> s22 = from srow in this.rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
-                foreach (MyRow r in s22)
+                IEnumerable<MyRow> children = from srow in this.rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
+                foreach (MyRow r in children)
                 {
                     r.hasChecked = row.hasChecked;
                     if (r.showingIndex > -1 && !needRedrawList.Contains(r))
@@ -385,8 +385,8 @@ namespace MyGridRows
             bool unCheckAll = true;
 
             // Only any/all tests follow, so the order does not matter and AsOrdered is left out.
-            IEnumerable<MyRow> s22 = from srow in this.rows.AsParallel() where srow.upIndex == row.index && srow.isLive == true select srow;
-            foreach (MyRow r in s22)
+            IEnumerable<MyRow> children = from srow in this.rows.AsParallel() where srow.upIndex == row.index && srow.isLive == true select srow;
+            foreach (MyRow r in children)
             {
                 if (r.hasChecked == 1)
                     checkAll = false;
@@ -550,8 +550,8 @@ namespace MyGridRows
 
             // Only top-level folders are toggled. Nested folders keep their own expanded flag and
             // reappear as they were when their parent reopens.
-            ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.level == 1 && srow.isFolder select srow;
-            foreach (MyRow row in s22)
+            ParallelQuery<MyRow> topFolders = from srow in rows.AsParallel().AsOrdered() where srow.level == 1 && srow.isFolder select srow;
+            foreach (MyRow row in topFolders)
             {
                 // Only folders whose state differs from action reach here; openFolder toggles
                 // expanded, so after the call it equals action.
@@ -600,8 +600,8 @@ namespace MyGridRows
         {
             if (!row.isFolder) return;
 
-            ParallelQuery<MyRow> s22 = from srow in rows.AsParallel() where srow.upIndex == row.index && srow.isLive == true && !willDeleteList.Contains(srow) select srow;
-            foreach (MyRow sr in s22)
+            ParallelQuery<MyRow> children = from srow in rows.AsParallel() where srow.upIndex == row.index && srow.isLive == true && !willDeleteList.Contains(srow) select srow;
+            foreach (MyRow sr in children)
             {
                 if (sr.changed == null || sr.changed == true)
                 {
@@ -623,8 +623,8 @@ namespace MyGridRows
             else
                 row.destChangedAfterDataBase = false;
 
-            ParallelQuery<MyRow> s22 = from srow in rows.AsParallel() where srow.upIndex == row.index && srow.isLive == true select srow;
-            foreach (MyRow sr in s22)
+            ParallelQuery<MyRow> children = from srow in rows.AsParallel() where srow.upIndex == row.index && srow.isLive == true select srow;
+            foreach (MyRow sr in children)
             {
                 if (direction == 0)
                 {
@@ -731,7 +731,7 @@ namespace MyGridRows
 
             // hasChecked != 0 includes partly checked folders (-1), so a folder with only some
             // checked children is still walked.
-            ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.level <= 1 && srow.hasChecked != 0 && srow.isLive == true select srow;
+            ParallelQuery<MyRow> checkedRows = from srow in rows.AsParallel().AsOrdered() where srow.level <= 1 && srow.hasChecked != 0 && srow.isLive == true select srow;
             if (direction == 0)
             {
                 totalSize4Progress = (from sr in rows.AsParallel() where sr.hasChecked != 0 && sr.isLive == true select sr.sourceSize).Sum();
@@ -748,7 +748,7 @@ namespace MyGridRows
             prBar.Maximum += 5;
             prBar.Value = 0;
 
-            foreach (MyRow r in s22)
+            foreach (MyRow r in checkedRows)
             {
                 this.copy(r, direction);
 
@@ -763,8 +763,8 @@ namespace MyGridRows
 
             // A second pass over every checked row, nested ones included, unchecks them; only
             // visible rows are repainted.
-            s22 = from srow in rows.AsParallel().AsOrdered() where srow.hasChecked != 0 && srow.isLive == true select srow;
-            foreach (MyRow r in s22)
+            checkedRows = from srow in rows.AsParallel().AsOrdered() where srow.hasChecked != 0 && srow.isLive == true select srow;
+            foreach (MyRow r in checkedRows)
             {
                 r.hasChecked = 0;
 
@@ -1124,8 +1124,8 @@ namespace MyGridRows
             }
 
             // Children are handled after the folder itself exists on the written side.
-            IEnumerable<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == tmpRow.index && srow.hasChecked != 0 && srow.isLive == true select srow;
-            foreach (MyRow row in s22)
+            IEnumerable<MyRow> checkedChildren = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == tmpRow.index && srow.hasChecked != 0 && srow.isLive == true select srow;
+            foreach (MyRow row in checkedChildren)
                 copyed = this.copy(row, direction);
 
             // A folder marked equal turns changed again if any child still differs.
@@ -1261,8 +1261,8 @@ namespace MyGridRows
         {
             if (!willDeleteList.Contains(fldRow)) willDeleteList.Add(fldRow);
 
-            ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == fldRow.index select srow;
-            foreach (MyRow row in s22)
+            ParallelQuery<MyRow> children = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == fldRow.index select srow;
+            foreach (MyRow row in children)
             {
                 if (row.upIndex == fldRow.index)
                 {
@@ -1380,7 +1380,7 @@ namespace MyGridRows
         /// </summary>
         public void doSync()
         {
-            ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == -1 && (srow.changed == null || srow.changed == true) && srow.isLive == true select srow;
+            ParallelQuery<MyRow> changedTopRows = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == -1 && (srow.changed == null || srow.changed == true) && srow.isLive == true select srow;
                 // Both sides count toward the bar, matching the sourceSize + destSize credited per
                 // row in doSyncHelper.
                 totalSize4DoSync = (from sr in rows.AsParallel() where (sr.changed == null || sr.changed == true) && sr.isLive == true select sr.sourceSize + sr.destSize).Sum();
@@ -1389,7 +1389,7 @@ namespace MyGridRows
             prBar.Maximum = Convert.ToInt32(totalSize4DoSync / 1000);
             prBar.Maximum += 5;
             prBar.Value = 0;
-            foreach (MyRow r in s22)
+            foreach (MyRow r in changedTopRows)
             {
                  doSyncHelper(r);
             }
@@ -1501,8 +1501,8 @@ namespace MyGridRows
                     {
                         // A folder present on both sides is not copied itself; each live child is
                         // synced on its own.
-                        ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
-                        foreach (MyRow srow in s22)
+                        ParallelQuery<MyRow> children = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
+                        foreach (MyRow srow in children)
                         {
                             doSyncHelper(srow);
                         }
@@ -1541,8 +1541,8 @@ namespace MyGridRows
                     }
                     else if (row.pathSource != "" && row.pathDest != "")
                     {
-                        ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
-                        foreach (MyRow srow in s22)
+                        ParallelQuery<MyRow> children = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
+                        foreach (MyRow srow in children)
                         {
                             doSyncHelper(srow);
                         }
@@ -1917,8 +1917,8 @@ namespace MyGridRows
                     FtpAction.CreateFolder(name2, direction == 0 ? this.ftpDestUserName : this.ftpSourceUserName, direction == 0 ? this.ftpDestPassword : this.ftpSourcePassword);
                 else
                     Directory.CreateDirectory(name2);
-                ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
-                foreach (MyRow subRow in s22)
+                ParallelQuery<MyRow> children = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
+                foreach (MyRow subRow in children)
                 {
                     if (subRow.isFolder)
                         intergratedCopyFolder(subRow, direction);
@@ -1996,8 +1996,8 @@ namespace MyGridRows
         /// </summary>
         public void copyZipFolder2ZipFolder(MyRow row, int direction)
         {
-            ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
-            foreach (MyRow subRow in s22)
+            ParallelQuery<MyRow> children = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
+            foreach (MyRow subRow in children)
             {
                 if (!subRow.isFolder)
                 {
@@ -2032,8 +2032,8 @@ namespace MyGridRows
             ToolStripMenuItem tmpSender = (ToolStripMenuItem)sender;
 
             // Starts at checked top-level rows; the delete helpers recurse into the subtree.
-            ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.level <= 1 && srow.hasChecked != 0 && srow.isLive == true select srow;
-            if (s22.Count() > 0)
+            ParallelQuery<MyRow> checkedTopRows = from srow in rows.AsParallel().AsOrdered() where srow.level <= 1 && srow.hasChecked != 0 && srow.isLive == true select srow;
+            if (checkedTopRows.Count() > 0)
             {
                 if (tmpSender.Equals(deleteSourceItemsToolStripMenuItem))
                 {
@@ -2060,7 +2060,7 @@ namespace MyGridRows
             willDeleteList.Clear();
             needRedrawList.Clear();
 
-            foreach (MyRow r in s22)
+            foreach (MyRow r in checkedTopRows)
             {
                 if (tmpSender.Equals(deleteSourceItemsToolStripMenuItem))
                     deleteSourceRows(r);
@@ -2178,8 +2178,8 @@ namespace MyGridRows
             }
             else
             {
-                ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
-                foreach (MyRow r in s22)
+                ParallelQuery<MyRow> children = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
+                foreach (MyRow r in children)
                     if (r.upIndex == row.index)
                     {
                         this.deleteSourceRows(r);
@@ -2345,8 +2345,8 @@ namespace MyGridRows
             }
             else
             {
-                ParallelQuery<MyRow> s22 = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
-                foreach (MyRow r in s22)
+                ParallelQuery<MyRow> children = from srow in rows.AsParallel().AsOrdered() where srow.upIndex == row.index && srow.isLive == true select srow;
+                foreach (MyRow r in children)
                     if (r.upIndex == row.index)
                     {
                         this.deleteDestRows(r);
@@ -2461,11 +2461,11 @@ namespace MyGridRows
             if (row.upIndex != -1)
             {
                 MyRow upRow = rows[row.upIndex];
-                ParallelQuery<MyRow> s22 = from srow in rows.AsParallel() where srow.upIndex == upRow.index && srow.isLive == true select srow;
+                ParallelQuery<MyRow> children = from srow in rows.AsParallel() where srow.upIndex == upRow.index && srow.isLive == true select srow;
                 if (direction == 0)
                 {
                     upRow.sourceChangedAfterDataBase = false;
-                    foreach (MyRow loopRow in s22)
+                    foreach (MyRow loopRow in children)
                     {
                         if (loopRow.sourceAddedAfterDataBase || loopRow.sourceDeletedAfterDataBase || loopRow.sourceChangedAfterDataBase)
                         {
@@ -2477,7 +2477,7 @@ namespace MyGridRows
                 else
                 {
                     upRow.destChangedAfterDataBase = false;
-                    foreach (MyRow loopRow in s22)
+                    foreach (MyRow loopRow in children)
                     {
                         if (loopRow.destAddedAfterDataBase || loopRow.destDeletedAfterDataBase || loopRow.destChangedAfterDataBase)
                         {
