@@ -2037,20 +2037,20 @@ namespace MyGridRows
             {
                 if (tmpSender.Equals(deleteSourceItemsToolStripMenuItem))
                 {
-                    DoubleCheck syncMode = new DoubleCheck(0, this, true);
-                    syncMode.buttonOk.DialogResult = DialogResult.OK;
-                    syncMode.buttonCancel.DialogResult = DialogResult.Cancel;
-                    DialogResult result = syncMode.ShowDialog();
+                    DoubleCheck doubleCheck = new DoubleCheck(0, this, true);
+                    doubleCheck.buttonOk.DialogResult = DialogResult.OK;
+                    doubleCheck.buttonCancel.DialogResult = DialogResult.Cancel;
+                    DialogResult result = doubleCheck.ShowDialog();
                     if (result != DialogResult.OK)
                         return;
 
                 }
                 else
                 {
-                    DoubleCheck syncMode = new DoubleCheck(1, this, true);
-                    syncMode.buttonOk.DialogResult = DialogResult.OK;
-                    syncMode.buttonCancel.DialogResult = DialogResult.Cancel;
-                    DialogResult result = syncMode.ShowDialog();
+                    DoubleCheck doubleCheck = new DoubleCheck(1, this, true);
+                    doubleCheck.buttonOk.DialogResult = DialogResult.OK;
+                    doubleCheck.buttonCancel.DialogResult = DialogResult.Cancel;
+                    DialogResult result = doubleCheck.ShowDialog();
                     if (result != DialogResult.OK)
                         return;
                 }
