@@ -853,8 +853,8 @@ namespace MyGridRows
             // Half of the row's bytes are credited here and half after its children, so the bar
             // moves on both sides of a long subtree. Example: 3,000,000 bytes adds 1500 now and
             // 1500 later.
-            int callMethod = Convert.ToInt32(srcSizeTotal / 2 / 1000);
-            prBar.Value += callMethod;
+            int progressStep = Convert.ToInt32(srcSizeTotal / 2 / 1000);
+            prBar.Value += progressStep;
             prBar.Invalidate();
 
 
@@ -1142,8 +1142,8 @@ namespace MyGridRows
                     this.getSubRowsDatabaseChangeStatus(tmpRow, 0);
             }
 
-            callMethod = Convert.ToInt32(srcSizeTotal / 2 / 1000);
-            prBar.Value += callMethod;
+            progressStep = Convert.ToInt32(srcSizeTotal / 2 / 1000);
+            prBar.Value += progressStep;
             prBar.Invalidate();
             ToolStripLabel tmpTsl = (ToolStripLabel)outSideList[1];
             string selectedExtention = (string)outSideList[2];
@@ -1550,8 +1550,8 @@ namespace MyGridRows
                 }
             }
             // A folder credits its own sizes after its children have credited theirs.
-            int callMethod = Convert.ToInt32((row.sourceSize + row.destSize) / 1000);
-            prBar.Value += callMethod;
+            int progressStep = Convert.ToInt32((row.sourceSize + row.destSize) / 1000);
+            prBar.Value += progressStep;
             prBar.Invalidate();
         }
 
@@ -1597,8 +1597,8 @@ namespace MyGridRows
                     }
                     else
                     {
-                        int callMethod = Convert.ToInt32(fileItem.size / 1000);
-                        prBar.Value += callMethod;
+                        int progressStep = Convert.ToInt32(fileItem.size / 1000);
+                        prBar.Value += progressStep;
                         prBar.Invalidate();
                     }
                     this.Text = file;
@@ -2006,8 +2006,8 @@ namespace MyGridRows
                     else
                         this.sourceZipFile.copyItem2Item(this.destZipFile, subRow.destItm, ref subRow.sourceItm);
 
-                     int callMethod = Convert.ToInt32((subRow.sourceSize + subRow.destSize) / 1000);
-                    prBar.Value += callMethod;
+                     int progressStep = Convert.ToInt32((subRow.sourceSize + subRow.destSize) / 1000);
+                    prBar.Value += progressStep;
                     prBar.Invalidate();
                 }
                 else
