@@ -90,7 +90,7 @@ namespace MyGridRows
 
         private List<DataGridViewRow> oldSelectedRows = new List<DataGridViewRow>();
 
-        private int iii = 0;
+        private int outputCount = 0;
         private long totalSize4Progress = 0;
         private long totalSize4DoSync = 0;
         private long totalSize4Zip = 0;
@@ -148,7 +148,7 @@ namespace MyGridRows
         }
         public void output(MyRow row)
         {
-            this.iii++;
+            this.outputCount++;
         }
         public void clear()
         {
