@@ -2711,7 +2711,7 @@ namespace MyGridRows
         public void downloadFile2(WebClient downloadRequest, string strUrl, string fileName, string userName, string password)
         {
             this.status = 0;
-            downloadRequest.Credentials = (ICredentials)null;
+            downloadRequest.Credentials = null;
             downloadRequest.Credentials = new NetworkCredential(userName, password);
 
             try
