@@ -2828,8 +2828,7 @@ namespace MyGridRows
                     if (e1.ErrorCode == -2147467259) //HRESULT:0x80004005 (E_FAIL)
                     {
                         //思路：调用windows提供的对话框
-                        string tmp = sourceFile;
-                        Process.Start(new ProcessStartInfo(@"C:\WINDOWS\system32\rundll32.exe") { Arguments = @"C:\WINDOWS\system32\shell32.dll, OpenAs_RunDLL " + tmp });
+                        Process.Start(new ProcessStartInfo(@"C:\WINDOWS\system32\rundll32.exe") { Arguments = @"C:\WINDOWS\system32\shell32.dll, OpenAs_RunDLL " + sourceFile });
 
                     }
                 }
@@ -2900,8 +2899,7 @@ namespace MyGridRows
                     if (e1.ErrorCode == -2147467259) //HRESULT:0x80004005 (E_FAIL)
                     {
                         //思路：调用windows提供的对话框
-                        string tmp = destFile;
-                        Process.Start(new ProcessStartInfo(@"C:\WINDOWS\system32\rundll32.exe") { Arguments = @"C:\WINDOWS\system32\shell32.dll, OpenAs_RunDLL " + tmp });
+                        Process.Start(new ProcessStartInfo(@"C:\WINDOWS\system32\rundll32.exe") { Arguments = @"C:\WINDOWS\system32\shell32.dll, OpenAs_RunDLL " + destFile });
 
                     }
                 }
