@@ -1038,7 +1038,7 @@ namespace MyGridRows
             else if (tmpRow.isFolder) // copy folder 
             {
                 // Folders carry no size; only their time and name are refreshed.
-                DateTime tmpDirectory = minDate;
+                DateTime folderTime = minDate;
                 string shName = "";
                 if (dstMedia == 0)
                 {
@@ -1055,7 +1055,7 @@ namespace MyGridRows
                         if (srcMedia == 0)
                             Directory.SetLastWriteTime(dstName, Directory.GetLastWriteTime(srcName));
                     }
-                    tmpDirectory = Directory.GetLastWriteTime(dstName);
+                    folderTime = Directory.GetLastWriteTime(dstName);
                     shName = direction == 0 ? tmpRow.sourceRowName : tmpRow.destRowName;
                 }
                 else if (dstMedia == 1)
@@ -1067,7 +1067,7 @@ namespace MyGridRows
 
                         dstName = Path.Combine(rootPathDest, Path.GetFileName(srcName));
                     }
-                    tmpDirectory = zipitm.modifyTime;
+                    folderTime = zipitm.modifyTime;
                     shName = zipitm.itemName;
                 }
                 else if (dstMedia == 2)
@@ -1079,13 +1079,13 @@ namespace MyGridRows
                         FtpAction.CreateFolder(dstName, ftpUserName, ftpPassword);
                     }
                     // FTP folders get the current time; none is read back from the server.
-                    tmpDirectory = System.DateTime.Now;
+                    folderTime = System.DateTime.Now;
                     shName = direction == 0 ? tmpRow.sourceRowName : tmpRow.destRowName;
                 }
 
                 if (direction == 0)
                 {
-                    tmpRow.destModTime = tmpDirectory;
+                    tmpRow.destModTime = folderTime;
                     tmpRow.destRowName = Path.GetFileName(shName);
                     tmpRow.destSize = 0;
                     tmpRow.pathDest = dstName;
@@ -1097,7 +1097,7 @@ namespace MyGridRows
                 }
                 else
                 {
-                    tmpRow.sourceModTime = tmpDirectory;
+                    tmpRow.sourceModTime = folderTime;
                     tmpRow.sourceRowName = Path.GetFileName(shName);
                     tmpRow.sourceSize = 0;
                     tmpRow.pathSource = dstName;
