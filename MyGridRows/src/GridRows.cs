@@ -375,35 +375,35 @@ namespace MyGridRows
         }
         /// <summary>
         /// Tri-state result for a folder: 1 when every child is checked, 0 when every child is
-        /// unchecked, -1 when they are mixed or any child is -1. unCheckAll stays true only while
+        /// unchecked, -1 when they are mixed or any child is -1. allChecked stays true only while
         /// no child is 0 or -1, so a folder with no children yields 1.
         /// </summary>
         private int getSubRowsCheckedStatus(MyRow row)
         {
             //This is used for check column 
-            bool checkAll = true;
-            bool unCheckAll = true;
+            bool allUnchecked = true;
+            bool allChecked = true;
 
             // Only any/all tests follow, so the order does not matter and AsOrdered is left out.
             IEnumerable<MyRow> children = from srow in this.rows.AsParallel() where srow.upIndex == row.index && srow.isLive == true select srow;
             foreach (MyRow r in children)
             {
                 if (r.hasChecked == 1)
-                    checkAll = false;
+                    allUnchecked = false;
 
                 if (r.hasChecked == 0)
-                    unCheckAll = false;
+                    allChecked = false;
 
                 if (r.hasChecked == -1)
                 {
-                    unCheckAll = false;
-                    checkAll = false;
+                    allChecked = false;
+                    allUnchecked = false;
                 }
             }
 
-            if (unCheckAll)
+            if (allChecked)
                 return 1;
-            else if (checkAll)
+            else if (allUnchecked)
                 return 0;
             else
                 return -1;
@@ -436,27 +436,27 @@ namespace MyGridRows
 
 
             //This is used for check column 
-            bool checkAll = true;
-            bool unCheckAll = true;
+            bool allUnchecked = true;
+            bool allChecked = true;
             foreach (MyRow m in samegroup)
             {
                 if (m.hasChecked == 1)
-                    checkAll = false;
+                    allUnchecked = false;
 
                 if (m.hasChecked == 0)
-                    unCheckAll = false;
+                    allChecked = false;
 
                 if (m.hasChecked == -1)
                 {
-                    unCheckAll = false;
-                    checkAll = false;
+                    allChecked = false;
+                    allUnchecked = false;
                 }
             }
 
             samegroup.Clear();
-            if (unCheckAll)
+            if (allChecked)
                 return 1;
-            else if (checkAll)
+            else if (allUnchecked)
                 return 0;
             else
                 return -1;
